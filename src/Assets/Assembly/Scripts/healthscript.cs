@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class healthscript : MonoBehaviour {
+
+	public void removemeself(){
+		Destroy(gameObject);
+	}
+}

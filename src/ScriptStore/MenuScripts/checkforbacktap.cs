@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class checkforbacktap : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+	
+    }
+	
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            RaycastHit hit = new RaycastHit();
+            if (Physics.Raycast(ray, out hit, 1000) && hit.collider.gameObject.name == this.gameObject.name)
+            {
+                Time.timeScale = 1.0f;
+                Application.LoadLevel(35);
+            }
+        }
+    }
+}
