@@ -190,7 +190,7 @@ public class maingamescriptbckup : MonoBehaviour
             {
                 if (levelno == 50)
                 {
-                    Application.LoadLevel("nquarelevel1scene-r");
+                    Application.LoadLevel("nsquarelevel1scene-r");
 
                 }
                 else

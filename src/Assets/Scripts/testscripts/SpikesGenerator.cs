@@ -89,7 +89,7 @@ public class SpikesGenerator : MonoBehaviour
 		print ("Spike Launched...");
 		if (setlaunchvelocity != 0){
 			foreach (Transform child in this.transform) {
-				child.GetComponent<wallspikes> ().launchVelocity = setlaunchvelocity;
+				child.GetComponent<SpikesScript> ().launchVelocity = setlaunchvelocity;
 			}
 		}
 	}

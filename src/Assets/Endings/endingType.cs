@@ -1,0 +1,6 @@
+public enum endingType
+{
+	EASY,
+	NIGHTMARE,
+	ULTRANIGHTMARE
+}

@@ -1,0 +1,6 @@
+public enum Shape
+{
+	CIRCLE,
+	SQUARE,
+	TRIANGLE
+}
