@@ -1,27 +1,21 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 5: lives regained over time, shown with a countdown, capped at 7.</summary>
 public class LivesTests
 {
-	static LifeObjects panel;
-
-	static void LoadMenuWithLives()
-	{
-		Engine.SetBuildOrder("MainMenu");
-		Engine.AddScene("MainMenu", () => panel = Game.LivesPanel());
-		Engine.LoadScene("MainMenu");
-	}
-
 	[Fact]
 	public void LivesComeBackWithTimeAndCountDown()
 	{
 		Game.Reset();
 		PlayerPrefs.SetInt("lifes", 3);
 		PlayerPrefs.SetString("OldTime", DateTime.Now.AddSeconds(-3870).ToString());
-		LoadMenuWithLives();
+		Engine.AddScene("MainMenu", () => Scenes.Managers());
+		Engine.LoadScene("MainMenu");
 		Engine.Frame();
+		LifeObjects panel = GameObject.FindGameObjectWithTag("LifePanel").GetComponent<LifeObjects>();
 
 		Assert.Equal(5, LifeScript.lifes);
 		Assert.Equal(5, PlayerPrefs.GetInt("lifes"));
@@ -35,6 +29,11 @@ public class LivesTests
 		Engine.Focus(true);
 		Assert.Equal("7x", panel.Lifes[1].text);
 		Assert.Equal("FULL", panel.lifeTimer[1].text);
+
+		Game.LoadLevel("circlelevel2scene-r");
+		Assert.Same(panel, GameObject.FindGameObjectWithTag("LifePanel").GetComponent<LifeObjects>());
+		Engine.Run(1f);
+		Assert.Equal("7x", panel.Lifes[0].text);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -61,5 +60,27 @@ public class LivesTests
 		life.AddLife();
 		Assert.Equal(1, LifeScript.lifes);
 		Assert.Equal(1, PlayerPrefs.GetInt("lifes"));
+	}
+
+	[Fact]
+	public void PanelsShowAndHideTheLivesAndGreyButtonsWithoutLives()
+	{
+		Game.Reset();
+		Game.LoadLevel("circlelevel2scene-r");
+		GameObject display = GameObject.FindGameObjectWithTag("LifePanel").transform.GetChild(0).gameObject;
+		Image playButton = Game.Find<Image>("mainCanvas/LevelStartPanel/LevelStartPanel Button0");
+		Assert.True(display.activeSelf);
+		Assert.NotEqual(Color.grey, playButton.color);
+
+		LifeScript.lifes = 0;
+		Engine.Frame();
+		Assert.Equal(Color.grey, playButton.color);
+		Game.Find<EnableChildren>("mainCanvas/LevelStartPanel").StartGame();
+		Assert.True(GameObject.FindGameObjectWithTag("LifePanel").transform.GetChild(2).gameObject.activeSelf);
+
+		LifeScript.lifes = 1;
+		Game.Find<EnableChildren>("mainCanvas/LevelStartPanel").StartGame();
+		Assert.False(display.activeSelf);
+		Assert.Equal(0, LifeScript.lifes);
 	}
 }
