@@ -8,10 +8,17 @@ public static class Scenes
 {
 	public static readonly string[] Menus = { "MainMenu", "DifficultyScene", "WorldSelection", "CircleWorldLevelSelection", "SquareWorldLevelSelection", "TriangleWorldLevelSelection", "tutorial" };
 
+	/// <summary>The achievement names the scripts report.</summary>
+	public static readonly string[] Achievements = { "CompleteCircleWorld", "CompleteSquareWorld", "CompleteTriangleWorld", "CompleteStory",
+		"CompleteNightmareLevels", "CompleteUltraNightmareLevels", "RemoveAds", "BuyLifes", "GetFreeLife", "CompleteCircle10Levels",
+		"CompleteCircle25Levels", "CompleteSquare10Levels", "CompleteSquare25Levels", "CompleteTriangle10Levels", "CompleteTriangle25Levels",
+		"com.welverio.dropletjourney.play50circlelevels", "com.welverio.dropletjourney.play50squarelevels", "com.welverio.dropletjourney.play50trianglelevels" };
+
 	/// <summary>Registers the build order, the level scenes and the prefabs the scripts load from Resources.</summary>
 	public static void Register()
 	{
 		Engine.SetBuildOrder(Menus);
+		foreach (string menu in Menus) Engine.AddScene(menu, () => Managers());
 		foreach (string mode in new[] { "", "n", "un" })
 			foreach (string world in new[] { "circle", "square", "triangle" })
 				for (int k = 1; k <= 50; k++)
@@ -72,6 +79,9 @@ public static class Scenes
 			new StoreItem { itemName = "Remove Ads", itemSKU = "com.welverio.dropletjourney.removeads" },
 			new StoreItem { itemName = "Full Lifes", itemSKU = "com.welverio.dropletjourney.fulllifes", isConsumeable = true } };
 		plugin.AndroidLeaderboardID = "dropletjourney.levels";
+		plugin.Base64EncodedPublicKey = "PUBLIC-KEY";
+		plugin.EnablePlayGameServices = true;
+		plugin.Achievements = Array.ConvertAll(Achievements, name => new TeensyAchievement { Name = name, androidID = "android." + name });
 		Make("GAv3", null, null, typeof(GoogleAnalyticsV3));
 		Make("AudioManager", null, null, typeof(AudioManager));
 		Make("LifePanelSpawner", null, null, typeof(SingleInstance)).GetComponent<SingleInstance>().prefab = LivesPanelPrefab();
