@@ -83,7 +83,12 @@ public static class Scenes
 		plugin.EnablePlayGameServices = true;
 		plugin.Achievements = Array.ConvertAll(Achievements, name => new TeensyAchievement { Name = name, androidID = "android." + name });
 		Make("GAv3", null, null, typeof(GoogleAnalyticsV3));
-		Make("AudioManager", null, null, typeof(AudioManager));
+		AudioManager audio = Make("AudioManager").AddComponent<AudioManager>();
+		audio.uiTapClip = new AudioClip { name = "UITap" };
+		audio.uiAnimationsClip = new AudioClip { name = "UIAnimations" };
+		audio.normalModeMusic = new AudioClip { name = "NormalMode" };
+		audio.nightmareModeMusic = new AudioClip { name = "NightmareMode" };
+		audio.ultraNightmareModeMusic = new AudioClip { name = "UltraNightmareMode" };
 		Make("LifePanelSpawner", null, null, typeof(SingleInstance)).GetComponent<SingleInstance>().prefab = LivesPanelPrefab();
 		return Make("SceneManager", null, null, typeof(SceneManager)).GetComponent<SceneManager>();
 	}

@@ -18,6 +18,8 @@ static class Game
 		LifeObjects.timeToShowAd = 60;
 		SceneManager.extraAds = false;
 		SceneManager.playCount = 0;
+		SceneManager.addTimer = 0;
+		typeof(SceneManager).GetField("callCallcenter", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
 		GlobalStaticVars.resetChecks();
 	}
 
