@@ -102,6 +102,23 @@ public static class Scenes
 		return panel;
 	}
 
+	static GameObject arrowPrefab;
+
+	/// <summary>A droplet to catch: a trigger parent with InstantiateArrow (its edge arrow), the trigger child
+	/// "yellow" with Droplets, and its "Water" particles.</summary>
+	public static GameObject Droplet(string name, float x, float y)
+	{
+		if (!arrowPrefab) arrowPrefab = Prefab("Arrow", typeof(SpriteRenderer), typeof(arrowscript));
+		GameObject droplet = Make(name, null, null, typeof(SphereCollider)).At(x, y);
+		droplet.GetComponent<Collider>().isTrigger = true;
+		droplet.AddComponent<InstantiateArrow>().arrow = arrowPrefab;
+		GameObject yellow = Make("yellow", droplet.transform, null, typeof(SphereCollider), typeof(SpriteRenderer)).At(0f, 0f);
+		yellow.GetComponent<Collider>().isTrigger = true;
+		yellow.AddComponent<Droplets>();
+		Make("Water", droplet.transform, null, typeof(ParticleSystem));
+		return droplet;
+	}
+
 	/// <summary>A Circle-world level: the droplet at the origin, three droplets to catch, the exit gate and
 	/// the girlfriend behind it, the cameras, the HUD and the panels.</summary>
 	public static void Level(int levelno)
@@ -111,18 +128,8 @@ public static class Scenes
 		GameObject player = Make("Player", null, "Player", typeof(Rigidbody), typeof(SphereCollider), typeof(SpriteRenderer), typeof(TrailRenderer), typeof(AudioSource), typeof(AudioSource));
 		player.AddComponent<PlayerControllerM>().deadSplash = Prefab("deadSplash", typeof(SpriteRenderer));
 
-		GameObject arrow = Prefab("Arrow", typeof(SpriteRenderer), typeof(arrowscript));
 		float[,] dropletPlaces = { { 8f, 4f }, { 16f, 0f }, { 8f, -4f } };
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject droplet = Make("Droplet" + (i + 1), null, null, typeof(SphereCollider)).At(dropletPlaces[i, 0], dropletPlaces[i, 1]);
-			droplet.GetComponent<Collider>().isTrigger = true;
-			droplet.AddComponent<InstantiateArrow>().arrow = arrow;
-			GameObject yellow = Make("yellow", droplet.transform, null, typeof(SphereCollider), typeof(SpriteRenderer)).At(0f, 0f);
-			yellow.GetComponent<Collider>().isTrigger = true;
-			yellow.AddComponent<Droplets>();
-			Make("Water", droplet.transform, null, typeof(ParticleSystem));
-		}
+		for (int i = 0; i < 3; i++) Droplet("Droplet" + (i + 1), dropletPlaces[i, 0], dropletPlaces[i, 1]);
 		GameObject gate = Make("ExitGate", null, "exit", typeof(SphereCollider), typeof(SpriteRenderer), typeof(deleteobject)).At(-12f, 0f);
 		gate.transform.localScale = new Vector3(3f, 1f, 1f);
 		GameObject gfParent = Make("gfparent", null, "gfparent").At(-20f, 0f);
