@@ -41,7 +41,7 @@ public static class Scenes
 	public static GameObject Make(string name, Transform parent = null, string tag = null, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
+		if (parent != null) go.transform.SetParent(parent, false);
 		if (tag != null) go.tag = tag;
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
