@@ -63,6 +63,14 @@ namespace UnityEngine
 		public static void SetBuildOrder(params string[] names) { buildOrder.Clear(); buildOrder.AddRange(names); }
 		/// <summary>Loads a scene now, as the player does at start-up.</summary>
 		public static void LoadScene(string name) => LoadNow(name);
+		/// <summary>The project's layer collision matrix: the two layers' colliders never touch.</summary>
+		public static void IgnoreLayerCollision(string layer1, string layer2)
+		{
+			int a = LayerMask.NameToLayer(layer1), b = LayerMask.NameToLayer(layer2);
+			Physics.ignoredLayers.Add((a, b));
+			Physics.ignoredLayers.Add((b, a));
+		}
+
 		/// <summary>Registers what Resources.Load(path) returns.</summary>
 		public static void AddResource(string path, Object asset) => resources[path] = asset;
 

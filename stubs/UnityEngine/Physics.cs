@@ -124,7 +124,8 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-		internal static void Reset() => touching = new HashSet<(Collider, Collider)>();
+		internal static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+		internal static void Reset() { touching = new HashSet<(Collider, Collider)>(); ignoredLayers.Clear(); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
@@ -174,6 +175,7 @@ namespace UnityEngine
 					Collider a = all[i], b = all[j];
 					Component ra = a.AttachedBody, rb = b.AttachedBody;
 					if (ra == null && rb == null || ra != null && ReferenceEquals(ra, rb)) continue;
+					if (ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
 					if ((a.transform.position - b.transform.position).magnitude > a.Radius + b.Radius) continue;
 					now.Add((a, b));
 					events.Add((a, b, touching.Contains((a, b))));
