@@ -150,6 +150,157 @@ public class EnemyTests
 		Assert.Equal(Color.red, raycaster.GetComponent<SpriteRenderer>().color);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	static WallerParent Wallers(WallerScript.waller type, WallerParent.size size, float x, float y, float scale, bool sequenced = false)
+	{
+		GameObject wallerPrefab = Prefab("waller", w =>
+		{
+			w.GetComponent<WallerScript>().wallertype = type;
+			w.GetComponent<WallerScript>().trailPart = Prefab("beam", null, typeof(SpriteRenderer));
+			Scenes.Make("head point", w.transform).At(0f, 0.5f);
+			Scenes.Make("ray point", w.transform).At(0f, 0.6f);
+		}, typeof(SpriteRenderer), typeof(AudioSource), typeof(WallerScript));
+		WallerParent parent = Scenes.Make("wallers").At(x, y, scale).AddComponent<WallerParent>();
+		parent.ObjecttoGenerate = wallerPrefab;
+		parent.sizeofWaller = size;
+		parent.sequencedwaller = sequenced;
+		parent.maxscaley = 3f;
+		parent.minscaley = 1f;
+		parent.speedofincreasing = parent.speedofdecreasing = 0.1f;
+		return parent;
+	}
+
+	[Fact]
+	public void RandomWallersGrowAndShrinkAndTheHeadKeepsOnTop()
+	{
+		Game.Reset();
+		Game.LoadLevel("circlelevel2scene-r");
+		WallerParent parent = Wallers(WallerScript.waller.random, WallerParent.size.small, -40f, -40f, 4f);
+		Engine.Frame();
+		WallerScript[] walls = parent.GetComponentsInChildrenOf<WallerScript>();
+		Assert.Equal(8, walls.Length);
+		Assert.Equal(new[] { 0f, 0f, 270f, 270f, 180f, 180f, 90f, 90f }, walls.Select(w => Mathf.Round(w.transform.eulerAngles.z)));
+		Assert.All(walls, w => Assert.Equal(3f, w.maxscaley));
+		GameObject head = Scenes.Make("head", walls[0].transform, null, typeof(WallerHeadMovement));
+		head.GetComponent<WallerHeadMovement>().headpostionObject = walls[0].transform.Find("head point").gameObject;
+		Engine.Frame();
+		Assert.Same(parent.transform, head.transform.parent);
+
+		Assert.True(WaitFor(() => walls[0].transform.localScale.y > 2.9f, 11f));
+		Assert.True((head.transform.position - walls[0].transform.Find("head point").position).magnitude < 0.25f);
+		Assert.True(WaitFor(() => walls[0].transform.localScale.y <= 1f, 1f));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void WallersGrowNearTheDropletInSequenceAndInTheirBeam()
+	{
+		Game.Reset();
+		Game.LoadLevel("circlelevel2scene-r");
+		WallerParent nearParent = Wallers(WallerScript.waller.distancebased, WallerParent.size.wall, 0f, 0f, 4f);
+		WallerParent farParent = Wallers(WallerScript.waller.distancebased, WallerParent.size.wall, -40f, 0f, 4f);
+		WallerParent sequenceParent = Wallers(WallerScript.waller.sequenced, WallerParent.size.small, 40f, 40f, 4f, true);
+		WallerParent beams = Wallers(WallerScript.waller.raycaster, WallerParent.size.wall, 5f, -12f, 4f);
+		beams.transform.localScale = new Vector3(4f, 1f, 1f);
+		Scenes.Make("far wall", null, null, typeof(SphereCollider)).At(4f, 20f, 2f);
+		Engine.Frame();
+		WallerScript near = nearParent.GetComponentsInChildrenOf<WallerScript>()[0], far = farParent.GetComponentsInChildrenOf<WallerScript>()[0];
+		WallerScript[] sequence = sequenceParent.GetComponentsInChildrenOf<WallerScript>();
+		Engine.Run(0.5f);
+		Assert.True(near.transform.localScale.y > 1f);
+		Assert.Equal(1f, far.transform.localScale.y);
+		Assert.True(sequence[0].transform.localScale.y > 1f);
+		Assert.Equal(1f, sequence[1].transform.localScale.y);
+		Engine.Run(1f);
+		Assert.True(sequence[1].transform.localScale.y > 1f);
+
+		WallerScript beam = beams.GetComponentsInChildrenOf<WallerScript>().First(w => w.transform.eulerAngles.z < 1f);
+		Assert.Equal(1f, beam.transform.localScale.y);
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "beam(Clone)");
+		Transform player = Game.Find<Transform>("Player");
+		player.position = new Vector3(beam.transform.position.x, 0f, 0f);
+		Assert.True(WaitFor(() => beam.transform.localScale.y > 1f, 0.5f));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void RandomJumpersCrawlTurnAtCornersAndJump()
+	{
+		Game.Reset();
+		Game.LoadLevel("circlelevel2scene-r");
+		GameObject cube = Prefab("cube", c =>
+		{
+			RandomJumperController jumper = c.GetComponent<RandomJumperController>();
+			jumper.movingvelocity = 3f;
+			jumper.jumpingtime = 1f;
+		}, typeof(Rigidbody), typeof(TrailRenderer), typeof(AudioSource), typeof(RandomJumperController));
+		RandomJumperSpawner spawner = Scenes.Make("square").At(-40f, 30f, 20f).AddComponent<RandomJumperSpawner>();
+		spawner.ObjecttoGenerate = cube;
+		spawner.jumpervelocity = 6f;
+		Engine.Frame();
+		RandomJumperController[] cubes = spawner.GetComponentsInChildrenOf<RandomJumperController>();
+		Assert.Equal(16, cubes.Length);
+		Assert.All(cubes, c => Assert.Equal(6f, c.jumpvelocity));
+		Assert.Equal(new[] { 0f, 180f, 270f, 90f }, cubes.Take(4).Select(c => Mathf.Round(c.transform.eulerAngles.z)));
+		RandomJumperController corner = cubes[12];
+		Vector3 start = corner.transform.position;
+		Engine.Frame();
+		Assert.True(corner.transform.position.x > start.x);
+		Assert.True(WaitFor(() => corner.position == RandomJumperController.positionofcube.right, 2f));
+		Assert.Equal(270f, corner.transform.eulerAngles.z, 1);
+		Engine.Frame();
+		Assert.True(corner.GetComponent<Rigidbody>().velocity.y < 0f);
+		Assert.True(WaitFor(() => cubes.Any(c => c.position == RandomJumperController.positionofcube.top && c.GetComponent<Rigidbody>().velocity.y == 6f), 5f));
+
+		cube.GetComponent<RandomJumperController>().miniontype = RandomJumperController.typeofminion.distancebased;
+		RandomJumperSpawner near = Scenes.Make("near square").At(0f, -3f, 10f).AddComponent<RandomJumperSpawner>();
+		near.ObjecttoGenerate = cube;
+		near.jumpervelocity = 6f;
+		Engine.Frame();
+		RandomJumperController watcher = near.GetComponentsInChildrenOf<RandomJumperController>()[0];
+		Assert.True(WaitFor(() => watcher.GetComponent<Rigidbody>().velocity.y == 6f, 2f));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void SpiralsSendWavesOfGrowingSpikesThatBurstOnAHit()
+	{
+		Game.Reset();
+		Engine.IgnoreLayerCollision("Spirals", "Spirals");
+		Engine.AddResource("Prefabs/reworked/TriangleWorld/spirals/spiralSpike", Prefab("spiralSpike", spike =>
+		{
+			spike.layer = LayerMask.NameToLayer("Spirals");
+			SpikesInSpiral script = spike.GetComponent<SpikesInSpiral>();
+			script.soundofColliding = Prefab("crash", null, typeof(AudioSource));
+			script.dieParts = Prefab("dieParts", null, typeof(ParticleSystem));
+			Scenes.Make("tip", spike.transform, null, typeof(SphereCollider), typeof(spiralSpikesChildScript)).layer = spike.layer;
+		}, typeof(Rigidbody), typeof(SpikesInSpiral)));
+		Game.LoadLevel("circlelevel2scene-r");
+		SpiralGenerator spiral = Scenes.Make("spiral", null, null, typeof(Animator)).At(-40f, -40f).AddComponent<SpiralGenerator>();
+		spiral.numberOfTrianglesInASpiral = 4;
+		spiral.startinSpeed = 2f;
+		spiral.nextWaveDelay = 1f;
+		Engine.Frames(3);
+		SpikesInSpiral[] wave = GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<SpikesInSpiral>()).Where(s => s != null).ToArray();
+		Assert.Equal(4, wave.Length);
+		Assert.True(spiral.GetComponent<Animator>().enabled);
+		Vector3[] directions = wave.Select(s => s.GetComponent<Rigidbody>().velocity.normalized).ToArray();
+		Assert.True(directions[1] == new Vector3(0f, 1f, 0f) || Vector3.Dot(directions[1], Vector3.up) > 0.99f);
+		float size = wave[0].transform.localScale.x, speed = wave[0].GetComponent<Rigidbody>().velocity.magnitude;
+		Engine.Run(0.9f);
+		Assert.True(wave[0].transform.localScale.x > size);
+		Assert.True(wave[0].GetComponent<Rigidbody>().velocity.magnitude > speed);
+		Assert.True(Vector3.Dot(wave[0].GetComponent<Rigidbody>().velocity.normalized, directions[0]) < 0.9999f);
+		Engine.Run(0.2f);
+		Assert.Equal(8, GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.GetComponent<SpikesInSpiral>() != null));
+
+		Scenes.Make("block", null, null, typeof(SphereCollider)).At(wave[0].transform.position.x + 1f, wave[0].transform.position.y, 2f);
+		Engine.Frames(2);
+		Assert.False(wave[0]);
+		Assert.NotNull(GameObject.Find("crash(Clone)"));
+		Assert.NotNull(GameObject.Find("dieParts(Clone)"));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
 
 static class TestTree

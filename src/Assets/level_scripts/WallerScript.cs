@@ -125,7 +125,9 @@ public class WallerScript : MonoBehaviour {
 			yield return new WaitForFixedUpdate();
 		}
 		if(Camera.main.orthographicSize > 11){
-			source.volume= 0.1f;
+			if(source != null){
+				source.volume= 0.1f;
+			}
 		}else{
 			if(source != null){
 				source.volume= 1f;
