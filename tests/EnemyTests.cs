@@ -301,6 +301,37 @@ public class EnemyTests
 		Assert.NotNull(GameObject.Find("dieParts(Clone)"));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void EnemiesStopOnPauseAndGoOnAfter()
+	{
+		Game.Reset();
+		Game.LoadLevel("circlelevel2scene-r");
+		GameObject cube = Prefab("cube", c => c.GetComponent<RandomJumperController>().movingvelocity = 3f, typeof(Rigidbody), typeof(TrailRenderer), typeof(AudioSource), typeof(RandomJumperController));
+		RandomJumperSpawner square = Scenes.Make("square").At(-40f, 30f, 20f).AddComponent<RandomJumperSpawner>();
+		square.ObjecttoGenerate = cube;
+		SeperatorParentScript separator = Separator(SeperatorParentScript.seperatorType.RANDOM, -30f, -30f, 4f);
+		WallerParent wallers = Wallers(WallerScript.waller.sequenced, WallerParent.size.small, 40f, 40f, 4f, true);
+		PlayerControllerM player = Game.Play();
+		Rigidbody jumper = square.GetComponentsInChildrenOf<Rigidbody>()[0];
+		Assert.True(WaitFor(() => separator.GetComponentsInChildrenOf<Rigidbody>().All(p => !p.isKinematic), 3f));
+		Rigidbody piece = separator.GetComponentsInChildrenOf<Rigidbody>()[0];
+		Transform wall = wallers.transform.GetChild(0);
+		Vector3 jumperMoving = jumper.velocity, pieceMoving = piece.velocity;
+
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Frame();
+		Vector3 jumperAt = jumper.transform.position, pieceAt = piece.transform.position, wallScale = wall.localScale;
+		Engine.Run(1f);
+		Assert.True(jumperAt == jumper.transform.position && pieceAt == piece.transform.position && wallScale == wall.localScale);
+
+		cam.pausegame = false;
+		Assert.True(jumperMoving == jumper.velocity && pieceMoving == piece.velocity);
+		Engine.Run(1f);
+		Assert.True(jumperAt != jumper.transform.position && pieceAt != piece.transform.position);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
 
 static class TestTree
