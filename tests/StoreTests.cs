@@ -1,0 +1,152 @@
+using System.Linq;
+using System.Reflection;
+using ChartboostSDK;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+/// <summary>Jobs 21 and 22: store, ads, game services and analytics, through the Android plugin stand-in.</summary>
+public class StoreTests
+{
+	const string RemoveAds = "com.welverio.dropletjourney.removeads", FullLifes = "com.welverio.dropletjourney.fulllifes";
+
+	static SceneManager Menu()
+	{
+		Game.Reset();
+		Engine.LoadScene("MainMenu");
+		Engine.Frame();
+		SceneManager menu = SceneManager.instance;
+		menu.gameOverScreen = Scenes.Make("GameOver");
+		return menu;
+	}
+
+	static TeensySocialManager Plugin => TeensySocialManager.getInstance;
+	static bool Called(string method, params object[] args) => Engine.AndroidCalls.Any(c => c.Method == method && c.Args.Take(args.Length).SequenceEqual(args));
+
+	[Fact]
+	public void BuyingGoesToTheStoreAndOnlyTheStoresAnswerPays()
+	{
+		SceneManager menu = Menu();
+		Assert.True(Called("<init>"));
+		Assert.True(Called("setStoreItem", RemoveAds, "0") && Called("setStoreItem", FullLifes, "1"));
+		Assert.True(Called("InitializeGooglePlayInappBilling", "PUBLIC-KEY"));
+		Assert.True(Called("InitPlayGameServices", "0"));
+		LifeScript.lifes = 2;
+		menu.BuyItems(FullLifes);
+		menu.RemoveAds();
+		Engine.Run(1f);
+		Assert.True(Called("BuyItemFromStore", FullLifes) && Called("BuyItemFromStore", RemoveAds));
+		Assert.Equal(2, LifeScript.lifes);
+		Assert.Equal(0, PlayerPrefs.GetInt("ShowAds"));
+
+		Plugin.OnIabPurchaseFinished(FullLifes + "|1");
+		Assert.Equal(7, LifeScript.lifes);
+		Assert.True(Called("UnlockAchievement", "android.BuyLifes"));
+	}
+
+	[Theory]
+	[InlineData(RemoveAds + "|1", 1, 2, "RemoveAds")]
+	[InlineData(FullLifes + "|1", 0, 7, "BuyLifes")]
+	[InlineData(RemoveAds + "|0", 0, 2, null)]
+	[InlineData(FullLifes + "|0", 0, 2, null)]
+	public void PurchaseResults(string response, int showAds, int lifes, string achievement)
+	{
+		Menu();
+		LifeScript.lifes = 2;
+		Plugin.OnIabPurchaseFinished(response);
+		Assert.Equal(showAds, PlayerPrefs.GetInt("ShowAds"));
+		Assert.Equal(lifes, LifeScript.lifes);
+		Assert.Equal(achievement != null, Engine.AndroidCalls.Any(c => c.Method == "UnlockAchievement" && !((string)c.Args[0]).Contains("Square")));
+		if (achievement != null) Assert.True(Called("UnlockAchievement", "android." + achievement));
+	}
+
+	[Fact]
+	public void RestoringBringsBackRemoveAdsAndNoAdShowsAfter()
+	{
+		SceneManager menu = Menu();
+		Chartboost.cacheInterstitial(CBLocation.Default);
+		menu.ShowAds();
+		Assert.Single(Chartboost.Shown);
+		Assert.True(Chartboost.hasInterstitial(CBLocation.Default));
+
+		Plugin.onQueryInventoryFinished(RemoveAds + "|0");
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowAds"));
+		menu.ShowAds();
+		SceneManager.ShowAdsNow();
+		Assert.Single(Chartboost.Shown);
+	}
+
+	[Fact]
+	public void AWatchedAdGivesALifeAndNoAdGivesAToast()
+	{
+		Game.Reset();
+		Engine.LoadScene("MainMenu");
+		SceneManager menu = SceneManager.instance;
+		menu.gameOverScreen = Scenes.Make("GameOver");
+		LifeScript.lifes = 3;
+		menu.freeLifeAd();
+		Assert.Equal(3, LifeScript.lifes);
+		Assert.True(Called("ShowToast", "Ads Not Available"));
+
+		Engine.Frame();
+		LifeScript.lifes = 3;
+		menu.freeLifeAd();
+		Assert.Equal(4, LifeScript.lifes);
+		Assert.True(Called("UnlockAchievement", "android.GetFreeLife"));
+
+		Chartboost.cacheInterstitial(CBLocation.Default);
+		PlayerPrefs.SetInt("option", 1);
+		Plugin.OnOtherBtnClickAlert("");
+		Assert.Single(Chartboost.Shown);
+		Plugin.OnOtherBtnClickAlert("");
+		Assert.True(Called("BuyItemFromStore", RemoveAds));
+		Assert.Equal(0, PlayerPrefs.GetInt("option"));
+	}
+
+	[Fact]
+	public void GameServicesReachThePluginWithTheirArguments()
+	{
+		SceneManager menu = Menu();
+		PlayerPrefs.SetInt("CircleWorldLevelsUnlocked", 14);
+		PlayerPrefs.SetInt("SquareWorldLevelsUnlocked", 6);
+		menu.SubmitScore();
+		Assert.True(Called("SubmitScore", "dropletjourney.levels", "20"));
+		Assert.True(SceneManager.extraAds);
+		Plugin.OpenUrl("http://example.com");
+		Plugin.ShowToast("hello");
+		Plugin.ScheduleNotification("Lives", "Full again", 1800, 7, "icon", true, false, new Texture2D(2, 2));
+		Assert.True(Called("OpenUrl", "http://example.com") && Called("ShowToast", "hello"));
+		Assert.True(Called("ScheduleNotification", "Lives", "Full again", "1800", "7", "icon", "1", "0"));
+
+		FieldInfo signedIn = typeof(TeensySocialManager).GetField("IsPlayerAuthenticated", BindingFlags.NonPublic | BindingFlags.Instance);
+		Plugin.onAuthenticateLocalPlayer("player42|Droplet");
+		Assert.Equal("player42", typeof(TeensySocialManager).GetField("PlayerID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Plugin));
+		Assert.True((bool)signedIn.GetValue(Plugin));
+		Plugin.onAuthenticationFailed("offline");
+		Assert.False((bool)signedIn.GetValue(Plugin));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void OneAnalyticsHandlerLogsGameEventsAndScenesAreLogged()
+	{
+		Game.Reset();
+		Engine.AddScene("MainMenu", () =>
+		{
+			Scenes.Managers();
+			Scenes.Make("analytics", null, null, typeof(GoogleAnalyticsV3), typeof(AnalyticsHandler));
+			Scenes.Make("SceneControl", null, null, typeof(SceneControl));
+		});
+		Engine.LoadScene("MainMenu");
+		Engine.Frame();
+		AnalyticsHandler handler = AnalyticsHandler.Instance;
+		Engine.LoadScene("MainMenu");
+		Engine.Frame();
+		Assert.Same(handler, AnalyticsHandler.Instance);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<AnalyticsHandler>() != null);
+		handler.LogGamerEvent("Level", "Cleared");
+		GoogleAnalyticsV3 tracker = handler.GetComponent<GoogleAnalyticsV3>();
+		Assert.Contains("event: Level/Cleared", tracker.Hits);
+		Assert.True(GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<GoogleAnalyticsV3>()).Where(g => g != null).Sum(g => g.Hits.Count(h => h == "screen: MainMenu")) >= 3);
+	}
+}
