@@ -11,6 +11,7 @@ public class LivesTests
 	{
 		Game.Reset();
 		PlayerPrefs.SetInt("lifes", 3);
+		while (DateTime.Now.Millisecond >= 500) { }
 		PlayerPrefs.SetString("OldTime", DateTime.Now.AddSeconds(-3870).ToString());
 		Engine.AddScene("MainMenu", () => Scenes.Managers());
 		Engine.LoadScene("MainMenu");
