@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using ChartboostSDK;
 
@@ -31,6 +32,9 @@ static class Game
 		Engine.LoadScene(scene);
 		Engine.Run(0.5f);
 	}
+
+	/// <summary>Whether the Android plugin stand-in logged that call, its arguments starting with these.</summary>
+	public static bool Called(string method, params object[] args) => Engine.AndroidCalls.Any(c => c.Method == method && c.Args.Take(args.Length).SequenceEqual(args));
 
 	public static T Find<T>(string path) where T : Component
 	{

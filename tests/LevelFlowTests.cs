@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>Jobs 2, 3 and 4: leaving a level, hitting obstacles, pausing and resuming.</summary>
 public class LevelFlowTests
 {
-	static bool Reported(string achievement) => Engine.AndroidCalls.Any(c => c.Method == "UnlockAchievement" && (string)c.Args[0] == "android." + achievement);
 	static GameObject Main => GameObject.Find("maingameobj");
 
 	[Fact]
@@ -71,7 +70,7 @@ public class LevelFlowTests
 		Engine.Frame();
 		Assert.Equal(next, Application.loadedLevelName);
 		Assert.Equal(value, PlayerPrefs.GetInt(pref));
-		if (achievement != null) Assert.True(Reported(achievement));
+		if (achievement != null) Assert.True(Game.Called("UnlockAchievement", "android." + achievement));
 	}
 
 	[Fact]

@@ -199,7 +199,7 @@ public class MenuTests
 		Engine.Frame();
 		Assert.Equal(2, PlayerPrefs.GetInt("UnlockedWorld"));
 		Assert.True(SceneManager.extraAds);
-		Assert.Contains(Engine.AndroidCalls, c => c.Method == "UnlockAchievement" && (string)c.Args[0] == "android.CompleteSquare10Levels");
+		Assert.True(Game.Called("UnlockAchievement", "android.CompleteSquare10Levels"));
 		Assert.True(UnityEngine.Advertisements.Advertisement.IsReady());
 		Assert.Contains("screen: MainMenu", GoogleAnalyticsV3.instance.Hits);
 		Assert.Single(Engine.AndroidCalls, c => c.Method == "SignInToPlayGameServices");

@@ -21,27 +21,26 @@ public class StoreTests
 	}
 
 	static TeensySocialManager Plugin => TeensySocialManager.getInstance;
-	static bool Called(string method, params object[] args) => Engine.AndroidCalls.Any(c => c.Method == method && c.Args.Take(args.Length).SequenceEqual(args));
 
 	[Fact]
 	public void BuyingGoesToTheStoreAndOnlyTheStoresAnswerPays()
 	{
 		SceneManager menu = Menu();
-		Assert.True(Called("<init>"));
-		Assert.True(Called("setStoreItem", RemoveAds, "0") && Called("setStoreItem", FullLifes, "1"));
-		Assert.True(Called("InitializeGooglePlayInappBilling", "PUBLIC-KEY"));
-		Assert.True(Called("InitPlayGameServices", "0"));
+		Assert.True(Game.Called("<init>"));
+		Assert.True(Game.Called("setStoreItem", RemoveAds, "0") && Game.Called("setStoreItem", FullLifes, "1"));
+		Assert.True(Game.Called("InitializeGooglePlayInappBilling", "PUBLIC-KEY"));
+		Assert.True(Game.Called("InitPlayGameServices", "0"));
 		LifeScript.lifes = 2;
 		menu.BuyItems(FullLifes);
 		menu.RemoveAds();
 		Engine.Run(1f);
-		Assert.True(Called("BuyItemFromStore", FullLifes) && Called("BuyItemFromStore", RemoveAds));
+		Assert.True(Game.Called("BuyItemFromStore", FullLifes) && Game.Called("BuyItemFromStore", RemoveAds));
 		Assert.Equal(2, LifeScript.lifes);
 		Assert.Equal(0, PlayerPrefs.GetInt("ShowAds"));
 
 		Plugin.OnIabPurchaseFinished(FullLifes + "|1");
 		Assert.Equal(7, LifeScript.lifes);
-		Assert.True(Called("UnlockAchievement", "android.BuyLifes"));
+		Assert.True(Game.Called("UnlockAchievement", "android.BuyLifes"));
 	}
 
 	[Theory]
@@ -57,7 +56,7 @@ public class StoreTests
 		Assert.Equal(showAds, PlayerPrefs.GetInt("ShowAds"));
 		Assert.Equal(lifes, LifeScript.lifes);
 		Assert.Equal(achievement != null, Engine.AndroidCalls.Any(c => c.Method == "UnlockAchievement" && !((string)c.Args[0]).Contains("Square")));
-		if (achievement != null) Assert.True(Called("UnlockAchievement", "android." + achievement));
+		if (achievement != null) Assert.True(Game.Called("UnlockAchievement", "android." + achievement));
 	}
 
 	[Fact]
@@ -86,20 +85,20 @@ public class StoreTests
 		LifeScript.lifes = 3;
 		menu.freeLifeAd();
 		Assert.Equal(3, LifeScript.lifes);
-		Assert.True(Called("ShowToast", "Ads Not Available"));
+		Assert.True(Game.Called("ShowToast", "Ads Not Available"));
 
 		Engine.Frame();
 		LifeScript.lifes = 3;
 		menu.freeLifeAd();
 		Assert.Equal(4, LifeScript.lifes);
-		Assert.True(Called("UnlockAchievement", "android.GetFreeLife"));
+		Assert.True(Game.Called("UnlockAchievement", "android.GetFreeLife"));
 
 		Chartboost.cacheInterstitial(CBLocation.Default);
 		PlayerPrefs.SetInt("option", 1);
 		Plugin.OnOtherBtnClickAlert("");
 		Assert.Single(Chartboost.Shown);
 		Plugin.OnOtherBtnClickAlert("");
-		Assert.True(Called("BuyItemFromStore", RemoveAds));
+		Assert.True(Game.Called("BuyItemFromStore", RemoveAds));
 		Assert.Equal(0, PlayerPrefs.GetInt("option"));
 	}
 
@@ -110,13 +109,13 @@ public class StoreTests
 		PlayerPrefs.SetInt("CircleWorldLevelsUnlocked", 14);
 		PlayerPrefs.SetInt("SquareWorldLevelsUnlocked", 6);
 		menu.SubmitScore();
-		Assert.True(Called("SubmitScore", "dropletjourney.levels", "20"));
+		Assert.True(Game.Called("SubmitScore", "dropletjourney.levels", "20"));
 		Assert.True(SceneManager.extraAds);
 		Plugin.OpenUrl("http://example.com");
 		Plugin.ShowToast("hello");
 		Plugin.ScheduleNotification("Lives", "Full again", 1800, 7, "icon", true, false, new Texture2D(2, 2));
-		Assert.True(Called("OpenUrl", "http://example.com") && Called("ShowToast", "hello"));
-		Assert.True(Called("ScheduleNotification", "Lives", "Full again", "1800", "7", "icon", "1", "0"));
+		Assert.True(Game.Called("OpenUrl", "http://example.com") && Game.Called("ShowToast", "hello"));
+		Assert.True(Game.Called("ScheduleNotification", "Lives", "Full again", "1800", "7", "icon", "1", "0"));
 
 		FieldInfo signedIn = typeof(TeensySocialManager).GetField("IsPlayerAuthenticated", BindingFlags.NonPublic | BindingFlags.Instance);
 		Plugin.onAuthenticateLocalPlayer("player42|Droplet");

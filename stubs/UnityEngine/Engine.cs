@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		internal static int frame;
 		static int phase;
-		const int PhaseInput = 0, PhaseFixed = 1, PhaseUpdate = 2, PhaseEnd = 4;
+		const int PhaseInput = 0, PhaseFixed = 1, PhaseUpdate = 2, PhaseLate = 3, PhaseEnd = 4;
 
 		/// <summary>Everything Debug.Log printed.</summary>
 		public static readonly List<string> Logs = new List<string>();
@@ -145,7 +145,7 @@ namespace UnityEngine
 			Broadcast("Update");
 			ResumeCoroutines(c => c.waitPhase == PhaseUpdate && c.waitUntil());
 			RunInvokes();
-			phase = 3;
+			phase = PhaseLate;
 			Broadcast("LateUpdate");
 			phase = PhaseEnd;
 			ResumeCoroutines(c => c.waitPhase == PhaseEnd);
