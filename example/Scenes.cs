@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,18 +15,21 @@ public static class Scenes
 		"CompleteCircle25Levels", "CompleteSquare10Levels", "CompleteSquare25Levels", "CompleteTriangle10Levels", "CompleteTriangle25Levels",
 		"com.welverio.dropletjourney.play50circlelevels", "com.welverio.dropletjourney.play50squarelevels", "com.welverio.dropletjourney.play50trianglelevels" };
 
-	/// <summary>Registers the build order, the level scenes and the prefabs the scripts load from Resources.</summary>
+	/// <summary>Registers the menus and the level scenes, all in the build order (menus, then Normal, Nightmare and Ultra
+	/// levels), and the prefabs the scripts load from Resources.</summary>
 	public static void Register()
 	{
-		Engine.SetBuildOrder(Menus);
+		List<string> buildOrder = new List<string>(Menus);
 		foreach (string menu in Menus) Engine.AddScene(menu, () => Managers());
 		foreach (string mode in new[] { "", "n", "un" })
 			foreach (string world in new[] { "circle", "square", "triangle" })
 				for (int k = 1; k <= 50; k++)
 				{
 					int level = k;
-					Engine.AddScene(mode + world + "level" + k + "scene-r", () => Level(level));
+					buildOrder.Add(mode + world + "level" + k + "scene-r");
+					Engine.AddScene(buildOrder[buildOrder.Count - 1], () => Level(level));
 				}
+		Engine.SetBuildOrder(buildOrder.ToArray());
 		Engine.AddResource("tap blip", Prefab("tap blip", typeof(SpriteRenderer)));
 		Engine.AddResource("ColliderWalls/colliderwallprefab", Prefab("colliderwall", typeof(SpriteRenderer)));
 		Engine.AddResource("gameassets/obstaclesprefabs/deathparticles", Prefab("deathparticles", typeof(ParticleSystem)));

@@ -105,6 +105,7 @@ public class CameraGatesEndingsTests
 	public void EndingsSpiralAlongThenFadeToTheCredits(string scene, endingType type, bool spiralsOn)
 	{
 		Game.Reset();
+		Game.AddToBuildOrder(scene, "CreditScreen");
 		Engine.AddScene(scene, () =>
 		{
 			Scenes.Managers();

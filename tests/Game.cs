@@ -33,6 +33,9 @@ static class Game
 		Engine.Run(0.5f);
 	}
 
+	/// <summary>Puts scenes the example doesn't build at the end of the build order, as the game's build holds them.</summary>
+	public static void AddToBuildOrder(params string[] scenes) => Engine.SetBuildOrder(Engine.BuildOrder.Concat(scenes).ToArray());
+
 	/// <summary>Whether the Android plugin stand-in logged that call, its arguments starting with these.</summary>
 	public static bool Called(string method, params object[] args) => Engine.AndroidCalls.Any(c => c.Method == method && c.Args.Take(args.Length).SequenceEqual(args));
 

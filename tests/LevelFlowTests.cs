@@ -39,9 +39,10 @@ public class LevelFlowTests
 		GlobalStaticVars.loadLevel(3);
 		Engine.Frame();
 		Assert.Equal(Scenes.Menus[3], Application.loadedLevelName);
+		Engine.LoadScene("circlelevel4scene-r");
 		new GameObject("next").AddComponent<playnextlevelscript>().startnextlevel();
 		Engine.Frame();
-		Assert.Equal(Scenes.Menus[4], Application.loadedLevelName);
+		Assert.Equal("circlelevel5scene-r", Application.loadedLevelName);
 		new GameObject("control").AddComponent<SceneControl>().LoadScene("MainMenu");
 		Engine.Frame();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -64,6 +65,7 @@ public class LevelFlowTests
 	public void NextLevelFollowsDifficultyAndWorld(int difficulty, int world, int level, string next, string pref, int value, string achievement)
 	{
 		Game.Reset();
+		Game.AddToBuildOrder("NormalModeEnding", "NightmareModeEnding", "UltraNightmareModeEnding");
 		string[] worlds = { "", "circle", "square", "triangle" };
 		Game.LoadLevel(new[] { "", "n", "un" }[difficulty] + worlds[world] + "level" + level + "scene-r", difficulty, world);
 		Main.GetComponent<maingamescript>().startNextLevel();

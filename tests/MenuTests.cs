@@ -195,6 +195,7 @@ public class MenuTests
 		Game.Reset();
 		PlayerPrefs.SetInt("CircleWorldLevelsUnlocked", 50);
 		PlayerPrefs.SetInt("SquareWorldLevelsUnlocked", 10);
+		Game.AddToBuildOrder("gameScene");
 		Engine.LoadScene("MainMenu");
 		Engine.Frame();
 		Assert.Equal(2, PlayerPrefs.GetInt("UnlockedWorld"));

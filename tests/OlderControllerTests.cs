@@ -54,6 +54,7 @@ public class OlderControllerTests
 	public void TheOlderBallCatchesBallsLosesHealthAndClearsTheLevel()
 	{
 		Game.Reset();
+		Game.AddToBuildOrder("oldlevel");
 		Engine.AddScene("oldlevel", BallLevel);
 		Engine.LoadScene("oldlevel");
 		Engine.Frame();
@@ -84,6 +85,7 @@ public class OlderControllerTests
 	{
 		Game.Reset();
 		Engine.Platform = platform;
+		Game.AddToBuildOrder("oldlevel");
 		Engine.AddScene("oldlevel", BallLevel);
 		Engine.LoadScene("oldlevel");
 		Engine.Frame();
@@ -99,6 +101,7 @@ public class OlderControllerTests
 	public void ThreeHitsShowTheGameOverScreenUnderTheCamera()
 	{
 		Game.Reset();
+		Game.AddToBuildOrder("oldlevel");
 		Engine.AddScene("oldlevel", BallLevel);
 		Engine.LoadScene("oldlevel");
 		Engine.Frame();
@@ -125,6 +128,7 @@ public class OlderControllerTests
 	{
 		Game.Reset();
 		PlayerPrefs.SetInt("SquareWorldLevelsUnlocked", squareBefore);
+		Game.AddToBuildOrder("backuplevel", "NormalModeEnding");
 		Engine.AddScene("backuplevel", () =>
 		{
 			Scenes.Level(level);
@@ -156,16 +160,15 @@ public class OlderControllerTests
 	public void MenuTapsLoadTheirSceneOnlyOnTheirOwnCollider(System.Type script, int scene)
 	{
 		Game.Reset();
-		Engine.SetBuildOrder(Enumerable.Range(0, 40).Select(i => "scene" + i).ToArray());
-		Engine.AddScene("scene0", () =>
+		Engine.AddScene("MainMenu", () =>
 		{
 			MenuScenes.MainCamera();
 			Scenes.Make("button", null, null, typeof(SphereCollider), script).At(4f, 2f, 2f);
 		});
-		Engine.LoadScene("scene0");
+		Engine.LoadScene("MainMenu");
 		Scenes.Tap(new Vector2(200f, 600f));
-		Assert.Equal("scene0", Application.loadedLevelName);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 		MenuScenes.TapOn(GameObject.Find("button").transform);
-		Assert.Equal("scene" + scene, Application.loadedLevelName);
+		Assert.Equal(Engine.BuildOrder[scene], Application.loadedLevelName);
 	}
 }

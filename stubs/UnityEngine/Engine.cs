@@ -61,7 +61,8 @@ namespace UnityEngine
 		public static void AddScene(string name, Action build) => scenes[name] = build;
 		/// <summary>The build settings' scene list: the index of a name is its loadedLevel.</summary>
 		public static void SetBuildOrder(params string[] names) { buildOrder.Clear(); buildOrder.AddRange(names); }
-		/// <summary>Loads a scene now, as the player does at start-up.</summary>
+		public static IReadOnlyList<string> BuildOrder => buildOrder;
+		/// <summary>Loads a registered scene now, as the player does at start-up, whether or not it is in the build order.</summary>
 		public static void LoadScene(string name) => LoadNow(name);
 		/// <summary>The project's layer collision matrix: the two layers' colliders never touch.</summary>
 		public static void IgnoreLayerCollision(string layer1, string layer2)
@@ -166,7 +167,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.prefab && !g.keep).ToList()) DestroyNow(go);
 			destroyQueue.RemoveAll(d => !d.obj);
-			if (!buildOrder.Contains(name)) buildOrder.Add(name);
 			Application.loadedLevelNameValue = name;
 			if (scenes.TryGetValue(name, out Action build)) Build(build);
 		}
@@ -451,6 +451,12 @@ namespace UnityEngine
 			{
 				Array copy = (Array)array.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+				return copy;
+			}
+			if (value is IDictionary dictionary && value.GetType().IsGenericType)
+			{
+				IDictionary copy = (IDictionary)Activator.CreateInstance(value.GetType());
+				foreach (DictionaryEntry entry in dictionary) copy.Add(Remap(entry.Key, map), Remap(entry.Value, map));
 				return copy;
 			}
 			if (value is IList list && value.GetType().IsGenericType)

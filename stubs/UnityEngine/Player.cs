@@ -118,8 +118,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Loads the scene at the end of this frame.</summary>
-		public static void LoadLevel(string name) => Engine.pendingLevel = name;
+		/// <summary>Loads the scene at the end of this frame, if it is in the build settings.</summary>
+		public static void LoadLevel(string name)
+		{
+			if (Engine.buildOrder.Contains(name)) Engine.pendingLevel = name;
+			else Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+		}
 		public static void LoadLevel(int index)
 		{
 			if (index >= 0 && index < Engine.buildOrder.Count) Engine.pendingLevel = Engine.buildOrder[index];
