@@ -13,7 +13,10 @@ public static class Scenes
 	public static readonly string[] Achievements = { "CompleteCircleWorld", "CompleteSquareWorld", "CompleteTriangleWorld", "CompleteStory",
 		"CompleteNightmareLevels", "CompleteUltraNightmareLevels", "RemoveAds", "BuyLifes", "GetFreeLife", "CompleteCircle10Levels",
 		"CompleteCircle25Levels", "CompleteSquare10Levels", "CompleteSquare25Levels", "CompleteTriangle10Levels", "CompleteTriangle25Levels",
-		"com.welverio.dropletjourney.play50circlelevels", "com.welverio.dropletjourney.play50squarelevels", "com.welverio.dropletjourney.play50trianglelevels" };
+		"com.welverio.dropletjourney.play50circlelevels", "com.welverio.dropletjourney.play50squarelevels", "com.welverio.dropletjourney.play50trianglelevels",
+		"com.welverio.dropletjourney.play50nightmarecirclelevels", "com.welverio.dropletjourney.play50nightmaresquarelevels",
+		"com.welverio.dropletjourney.play50nightmaretrianglelevels", "com.welverio.dropletjourney.play50ultranightmarecirclelevels",
+		"com.welverio.dropletjourney.play50ultranightmaresquarelevels" };
 
 	/// <summary>Registers the menus and the level scenes, all in the build order (menus, then Normal, Nightmare and Ultra
 	/// levels), and the prefabs the scripts load from Resources.</summary>

@@ -53,4 +53,18 @@ static class Game
 		Engine.Run(3.2f);
 		return Find<PlayerControllerM>("Player");
 	}
+
+	/// <summary>Clears the loaded level as a player does: Play, each droplet caught by a held touch, then the girlfriend met.</summary>
+	public static void ClearLevel()
+	{
+		Play();
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject droplet = GameObject.Find("Droplet" + i).transform.GetChild(0).gameObject;
+			Scenes.HoldTouchOn(droplet.transform, () => !droplet);
+		}
+		Engine.Run(1f);
+		GameObject clear = Find<Transform>("mainCanvas/Level Clear Panel").gameObject;
+		Scenes.HoldTouchOn(GameObject.Find("gfparent").transform.GetChild(0), () => clear.activeSelf);
+	}
 }

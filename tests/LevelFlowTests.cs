@@ -76,6 +76,39 @@ public class LevelFlowTests
 	}
 
 	[Fact]
+	public void ClearingNightmareCircleAfterNormalOpensNightmareSquare()
+	{
+		Game.Reset();
+		foreach (string world in new[] { "Circle", "Square", "Triangle" }) PlayerPrefs.SetInt(world + "WorldLevelsUnlocked", 50);
+		PlayerPrefs.SetInt("GameDifficulty", 1);
+		PlayerPrefs.SetInt("nCircleWorldLevelsUnlocked", 50);
+		Game.LoadLevel("ncirclelevel50scene-r", 1, 1);
+		Game.ClearLevel();
+		Main.GetComponent<maingamescript>().startNextLevel();
+		Engine.Frame();
+		Assert.Equal("nsquarelevel1scene-r", Application.loadedLevelName);
+		Assert.Equal(4, PlayerPrefs.GetInt("UnlockedWorld"));
+
+		Engine.AddScene("WorldSelection", MenuScenes.WorldSelection);
+		Game.Find<EnableChildren>("mainCanvas/Level Clear Panel").showMenu();
+		Engine.Frame();
+		Assert.False(GameObject.Find("Level_Square").transform.Find("Lock").gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(3, false)]
+	[InlineData(50, true)]
+	public void NightmareTriangleReportsItsFiftyLevelsAchievementOnlyAtLevelFifty(int level, bool reported)
+	{
+		Game.Reset();
+		PlayerPrefs.SetInt("nTriangleWorldLevelsUnlocked", level);
+		Game.LoadLevel("ntrianglelevel" + level + "scene-r", 1, 3);
+		Game.ClearLevel();
+		Assert.True(Game.Find<Transform>("mainCanvas/Level Clear Panel").gameObject.activeSelf);
+		Assert.Equal(reported, Game.Called("UnlockAchievement", "android.com.welverio.dropletjourney.play50nightmaretrianglelevels"));
+	}
+
+	[Fact]
 	public void HittingObstaclesCostsHeartsUntilTheDropletIsLost()
 	{
 		Game.Reset();

@@ -168,7 +168,6 @@ public class maingamescript : MonoBehaviour {
 				}
 			}
 			else if(PlayerPrefs.GetInt("nCurrentWorld")==3){
-				SceneManager.instance.UpdateAchivement("com.welverio.dropletjourney.play50nightmaretrianglelevels");
 				if( PlayerPrefs.GetInt("nTriangleWorldLevelsUnlocked")>levelno){
 					
 				}
@@ -176,6 +175,7 @@ public class maingamescript : MonoBehaviour {
 					PlayerPrefs.SetInt("nTriangleWorldLevelsUnlocked",levelno+1);
 				}
 				if(levelno==50){
+					SceneManager.instance.UpdateAchivement("com.welverio.dropletjourney.play50nightmaretrianglelevels");
 
 					PlayerPrefs.SetInt ("GameDifficulty" ,2);
 					PlayerPrefs.SetInt ("unCircleWorldLevelsUnlocked", 1);

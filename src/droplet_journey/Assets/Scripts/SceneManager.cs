@@ -117,7 +117,7 @@ public class SceneManager : MonoSingleton<SceneManager>
     {
 
 
-        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked");
+        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("nTriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("unTriangleWorldLevelsUnlocked");
         if (levelsunlocked > 50 && levelsunlocked <= 100) {
             PlayerPrefs.SetInt("UnlockedWorld", 2);
 
