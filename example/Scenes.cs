@@ -76,8 +76,9 @@ public static class Scenes
 		lives.particle = new[] { Make("LifeParticles", display.transform, null, typeof(ParticleSystem)).GetComponent<ParticleSystem>(), Make("MenuLifeParticles", display.transform, null, typeof(ParticleSystem)).GetComponent<ParticleSystem>() };
 	});
 
-	/// <summary>What every scene holds: the scene manager, the game services plugin, analytics, the audio
-	/// manager and the lives panel (made once from its prefab by SingleInstance and kept).</summary>
+	/// <summary>What every scene holds: the scene manager, the game services plugin, analytics (its handler and
+	/// tracker kept from the first scene), the audio manager and the lives panel (made once from its prefab by
+	/// SingleInstance and kept).</summary>
 	public static SceneManager Managers()
 	{
 		GameObject social = Make("TeensySocialManager");
@@ -89,7 +90,7 @@ public static class Scenes
 		plugin.Base64EncodedPublicKey = "PUBLIC-KEY";
 		plugin.EnablePlayGameServices = true;
 		plugin.Achievements = Array.ConvertAll(Achievements, name => new TeensyAchievement { Name = name, androidID = "android." + name });
-		Make("GAv3", null, null, typeof(GoogleAnalyticsV3));
+		Make("GAv3", null, null, typeof(GoogleAnalyticsV3), typeof(AnalyticsHandler));
 		AudioManager audio = Make("AudioManager").AddComponent<AudioManager>();
 		audio.uiTapClip = new AudioClip { name = "UITap" };
 		audio.uiAnimationsClip = new AudioClip { name = "UIAnimations" };

@@ -80,18 +80,19 @@ public class StoreTests
 	{
 		Game.Reset();
 		Engine.LoadScene("MainMenu");
+		Engine.Frame();
 		SceneManager menu = SceneManager.instance;
 		menu.gameOverScreen = Scenes.Make("GameOver");
 		LifeScript.lifes = 3;
 		menu.freeLifeAd();
-		Assert.Equal(3, LifeScript.lifes);
-		Assert.True(Game.Called("ShowToast", "Ads Not Available"));
-
-		Engine.Frame();
-		LifeScript.lifes = 3;
-		menu.freeLifeAd();
 		Assert.Equal(4, LifeScript.lifes);
 		Assert.True(Game.Called("UnlockAchievement", "android.GetFreeLife"));
+
+		// The ad service has no ad to show.
+		typeof(Advertisement).GetMethod("Reset", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+		menu.freeLifeAd();
+		Assert.Equal(4, LifeScript.lifes);
+		Assert.True(Game.Called("ShowToast", "Ads Not Available"));
 
 		Chartboost.cacheInterstitial(CBLocation.Default);
 		PlayerPrefs.SetInt("option", 1);
@@ -127,25 +128,26 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void OneAnalyticsHandlerLogsGameEventsAndScenesAreLogged()
+	public void ButtonsPressedInLevelsReachTheOneKeptAnalyticsTracker()
 	{
 		Game.Reset();
-		Engine.AddScene("MainMenu", () =>
-		{
-			Scenes.Managers();
-			Scenes.Make("analytics", null, null, typeof(GoogleAnalyticsV3), typeof(AnalyticsHandler));
-			Scenes.Make("SceneControl", null, null, typeof(SceneControl));
-		});
-		Engine.LoadScene("MainMenu");
-		Engine.Frame();
-		AnalyticsHandler handler = AnalyticsHandler.Instance;
-		Engine.LoadScene("MainMenu");
-		Engine.Frame();
-		Assert.Same(handler, AnalyticsHandler.Instance);
+		Game.LoadLevel("circlelevel2scene-r");
+		GoogleAnalyticsV3 tracker = AnalyticsHandler.Instance.GetComponent<GoogleAnalyticsV3>();
+		Game.Play();
+		Assert.Contains("event: circlelevel2scene-r/Play Button Clicked", tracker.Hits);
+
+		GameObject.Find("maingameobj").GetComponent<maingamescript>().startNextLevel();
+		Engine.Run(0.5f);
+		Assert.Equal("circlelevel3scene-r", Application.loadedLevelName);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<AnalyticsHandler>() != null);
-		handler.LogGamerEvent("Level", "Cleared");
-		GoogleAnalyticsV3 tracker = handler.GetComponent<GoogleAnalyticsV3>();
-		Assert.Contains("event: Level/Cleared", tracker.Hits);
-		Assert.True(GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.GetComponent<GoogleAnalyticsV3>()).Where(g => g != null).Sum(g => g.Hits.Count(h => h == "screen: MainMenu")) >= 3);
+		Assert.Same(tracker, AnalyticsHandler.Instance.GetComponent<GoogleAnalyticsV3>());
+		Game.Play();
+		Assert.Contains("event: circlelevel2scene-r/nextLevel Button Clicked", tracker.Hits);
+		Assert.Contains("event: circlelevel3scene-r/Play Button Clicked", tracker.Hits);
+		Assert.Contains("screen: circlelevel3scene-r", tracker.Hits);
+		new GameObject("control").AddComponent<SceneControl>().LoadScene("MainMenu");
+		Engine.Run(0.1f);
+		Assert.Equal(2, tracker.Hits.Count(h => h == "screen: MainMenu"));
+		Assert.Empty(Engine.Exceptions);
 	}
 }

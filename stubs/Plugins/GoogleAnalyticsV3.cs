@@ -1,6 +1,6 @@
 // Stand-in for the Google Analytics plugin (GoogleAnalyticsV3, EventHitBuilder): an analytics service is
-// not rebuilt. The tracker is a MonoBehaviour whose instance is set in Awake; each screen and event hit is
-// kept in Hits and logged.
+// not rebuilt. The tracker is a MonoBehaviour; the first one awake stays the instance while it lives, so a
+// later scene's copy doesn't take its hits. Each screen and event hit is kept in Hits and logged.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +12,7 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 
 	void Awake()
 	{
-		instance = this;
+		if (!instance) instance = this;
 	}
 
 	public void LogScreen(string title)

@@ -612,6 +612,7 @@ public class SceneManager : MonoSingleton<SceneManager>
     public void Analytics(string buttonName)
     {
         Debug.Log("Analytics call");
+        AnalyticsHandler.Instance.LogGamerEvent(Application.loadedLevelName, buttonName);
     }
 
 
