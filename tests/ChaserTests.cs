@@ -138,6 +138,13 @@ public class ChaserTests
 		Assert.Equal(180f, track.EyeyBallAngle);
 		Assert.Equal(180f, eye.transform.eulerAngles.z, 0);
 
+		eye.transform.position = new Vector3(3f, 3f, 0f);
+		Engine.Run(1f);
+		Assert.Equal(0f, track.EyeyBallAngle);
+		Assert.Equal(1f, Mathf.Cos(eye.transform.eulerAngles.z * Mathf.Deg2Rad), 3);
+		Vector3 look = pupil.transform.position - eye.transform.position;
+		Assert.True(look.x < 0f && look.y < 0f);
+
 		eye.transform.position = new Vector3(0f, -30f, 0f);
 		Engine.Frame();
 		Assert.False(track.IsNearPlayer);

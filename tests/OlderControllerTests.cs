@@ -79,19 +79,21 @@ public class OlderControllerTests
 	}
 
 	[Theory]
-	[InlineData(RuntimePlatform.Android, 0)]
-	[InlineData(RuntimePlatform.WindowsEditor, 30)]
-	public void ArrowKeysStartTheBallAndTurnItOnlyOffThePhone(RuntimePlatform platform, int angle)
+	[InlineData(RuntimePlatform.Android, KeyCode.LeftArrow, 0)]
+	[InlineData(RuntimePlatform.WindowsEditor, KeyCode.LeftArrow, 30)]
+	[InlineData(RuntimePlatform.WindowsEditor, KeyCode.RightArrow, 333)]
+	public void ArrowKeysStartTheBallAndTurnItOnlyOffThePhone(RuntimePlatform platform, KeyCode key, int angle)
 	{
 		Game.Reset();
 		Engine.Platform = platform;
 		Game.AddToBuildOrder("oldlevel");
 		Engine.AddScene("oldlevel", BallLevel);
 		Engine.LoadScene("oldlevel");
+		Engine.MoveMouse(new Vector2(100f, 360f));
 		Engine.Frame();
-		Engine.KeyDown(KeyCode.LeftArrow);
+		Engine.KeyDown(key);
 		Engine.Frames(10);
-		Engine.KeyUp(KeyCode.LeftArrow);
+		Engine.KeyUp(key);
 		Engine.Frame();
 		Assert.True(ball.GetComponent<Rigidbody>().velocity.magnitude > 9f);
 		Assert.InRange(ball.ballangle, angle, angle + 3);

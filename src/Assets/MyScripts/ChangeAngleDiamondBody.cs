@@ -46,7 +46,7 @@ public class KeepTrackofPlayerFollowingEnemy : MonoBehaviour {
 			
 			if(isTrackingContinous == false)
 			{
-				if(Mathf.Abs(angle%(360)) < 45f && Mathf.Abs(angle % (360)) >= 0f || Mathf.Abs(angle%(360)) > (360-45) && Mathf.Abs(angle % (360)) <= 360f)
+				if(Mathf.Abs(angle%(360)) < 45f && Mathf.Abs(angle % (360)) >= 0f || Mathf.Abs(angle%(360)) >= (360-45) && Mathf.Abs(angle % (360)) <= 360f)
 				{
 					angle = 0;
 				}

@@ -119,7 +119,7 @@ public class controltheball : MonoBehaviour {
 					{
 						print ("touched on paused ");
 					}else{
-						if(Camera.main.ScreenToWorldPoint(Input.mousePosition).x < Camera.main.transform.position.x || Input.GetKeyDown(KeyCode.LeftArrow)){
+						if(Input.GetKeyDown(KeyCode.LeftArrow) || (!Input.GetKeyDown(KeyCode.RightArrow) && Camera.main.ScreenToWorldPoint(Input.mousePosition).x < Camera.main.transform.position.x)){
 							if(Camera.main.GetComponent<followtheplayer>().setcam && !ispaused ){
 								touchedleft = true;
 							}
