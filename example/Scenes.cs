@@ -29,8 +29,9 @@ public static class Scenes
 				for (int k = 1; k <= 50; k++)
 				{
 					int level = k;
-					buildOrder.Add(mode + world + "level" + k + "scene-r");
-					Engine.AddScene(buildOrder[buildOrder.Count - 1], () => Level(level));
+					string scene = mode + world + "level" + k + "scene-r";
+					buildOrder.Add(scene);
+					Engine.AddScene(scene, () => Level(level));
 				}
 		Engine.SetBuildOrder(buildOrder.ToArray());
 		Engine.AddResource("tap blip", Prefab("tap blip", typeof(SpriteRenderer)));
