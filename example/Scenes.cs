@@ -200,13 +200,15 @@ public static class Scenes
 	public static bool HoldTouchOn(Transform target, Func<bool> done, float seconds = 10f)
 	{
 		TouchPhase phase = TouchPhase.Began;
+		Vector2 at = Camera.main.WorldToScreenPoint(target.position);
 		for (int frame = 0; frame < seconds * 60f && !done(); frame++)
 		{
-			Engine.Touch(0, Camera.main.WorldToScreenPoint(target.position), phase);
+			at = Camera.main.WorldToScreenPoint(target.position);
+			Engine.Touch(0, at, phase);
 			phase = TouchPhase.Stationary;
 			Engine.Frame();
 		}
-		Engine.Touch(0, Camera.main.WorldToScreenPoint(target.position), TouchPhase.Ended);
+		Engine.Touch(0, at, TouchPhase.Ended);
 		Engine.Frame();
 		return done();
 	}

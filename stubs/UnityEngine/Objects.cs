@@ -139,7 +139,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject owner;
-		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
+		public GameObject gameObject { get { if (destroyed) throw new MissingReferenceException(GetType().Name); return owner; } internal set { owner = value; } }
 		public Transform transform => owner.transform;
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
@@ -279,7 +279,7 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
+			get { if (destroyed) throw new MissingReferenceException(GetType().Name); return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
 			set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
@@ -301,6 +301,12 @@ namespace UnityEngine
 	}
 
 	public sealed class RectTransform : Transform { }
+
+	/// <summary>Unity's error on using a destroyed object through a reference that was kept.</summary>
+	public sealed class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string type) : base("The object of type '" + type + "' has been destroyed but you are still trying to access it.") { }
+	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
