@@ -161,6 +161,8 @@ public class LevelFlowTests
 		PlayerControllerM player = Game.Play();
 		Rigidbody body = player.GetComponent<Rigidbody>(), enemyBody = enemy.GetComponent<Rigidbody>();
 		Vector3 moving = body.velocity, enemyMoving = enemyBody.velocity;
+		Rigidbody2D[] hudDrops = Game.Find<Transform>("UICam/Droplets Remaining").Cast<Transform>().Select(t => t.GetComponent<Rigidbody2D>()).ToArray();
+		Vector2[] hudMoving = hudDrops.Select(d => d.velocity).ToArray();
 		Assert.Equal(10f, moving.magnitude, 3);
 
 		Camera uiCam = GameObject.FindGameObjectWithTag("UICam").GetComponent<Camera>();
@@ -183,6 +185,7 @@ public class LevelFlowTests
 		Assert.False(GlobalStaticVars.isPaused);
 		Assert.Equal(moving, body.velocity);
 		Assert.Equal(enemyMoving, enemyBody.velocity);
+		Assert.Equal(hudMoving, hudDrops.Select(d => d.velocity));
 		Assert.Equal(1f, waving.speed);
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -7,6 +7,7 @@ public class RemainingDropletsUiScript : MonoBehaviour {
 	public bool isPause;
 	private int totalDropsInScene = 3;
 	public float constSpeed = 5.0f;
+	private Vector2[] pauseVelocities;
 
 	public int TotalDropsInScene{
 		set { totalDropsInScene = value; spawnParticles(); }
@@ -72,7 +73,10 @@ public class RemainingDropletsUiScript : MonoBehaviour {
 	private void PauseRemainingParticle()
 	{
 		isPause = true;
+		pauseVelocities = new Vector2[this.transform.childCount];
+		int i = 0;
 		foreach(Transform go in this.transform){
+			pauseVelocities[i++] = go.GetComponent<Rigidbody2D>().velocity;
 			go.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		}
 	}
@@ -80,5 +84,9 @@ public class RemainingDropletsUiScript : MonoBehaviour {
 	private void UnPauseRemainingParticle()
 	{
 		isPause = false;
+		int i = 0;
+		foreach(Transform go in this.transform){
+			go.GetComponent<Rigidbody2D>().velocity = pauseVelocities[i++];
+		}
 	}
 }
