@@ -39,6 +39,12 @@ public class CameraGatesEndingsTests
 		GameObject first = GameObject.Find("Droplet1");
 		Scenes.HoldTouchOn(first.transform, () => !first.transform.Find("yellow"));
 		Assert.False(first.GetComponent<InstantiateArrow>().arrow1.activeSelf);
+		InstantiateArrow marked = Scenes.Make("marked", null, null).AddComponent<InstantiateArrow>();
+		marked.arrow = offscreen.GetComponent<InstantiateArrow>().arrow;
+		Engine.Frame();
+		Object.Destroy(marked.gameObject);
+		Engine.Frames(2);
+		Assert.False(marked.arrow1);
 
 		Camera uiCam = GameObject.FindGameObjectWithTag("UICam").GetComponent<Camera>();
 		Scenes.Tap(uiCam.WorldToScreenPoint(Game.Find<Transform>("UICam/paused").position));

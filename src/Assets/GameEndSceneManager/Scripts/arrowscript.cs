@@ -40,6 +40,10 @@ public class arrowscript : MonoBehaviour {
 		}
 	// Update is called once per frame
 	void Update () {
+		if (isinitialized && droptofollow == null) {
+			Destroy (gameObject);
+			return;
+		}
 		distancetodrop = Vector3.Distance (transform.position,droptofollow.transform.position);
 		if(!dropinScreen && instanceofplayer.GameStarted){
 			float alpha = Mathf.Abs((distancetodrop - 20))/20;
@@ -65,10 +69,6 @@ public class arrowscript : MonoBehaviour {
 				}
 				fadeout = false;
 					}
-			if (isinitialized && droptofollow == null) {
-				Destroy (gameObject);
-			}
-
 			if (droptofollow != null) {
 				transform.position = droptofollow.transform.position;
 			}
