@@ -125,6 +125,13 @@ public class StoreTests
 		Plugin.onAuthenticationFailed("offline");
 		Assert.False((bool)signedIn.GetValue(Plugin));
 		Assert.Empty(Engine.Exceptions);
+
+		// A scene whose scene manager wakes first and reads the plugin (an achievement) before the plugin's own Awake.
+		Game.Reset();
+		PlayerPrefs.SetInt("CircleWorldLevelsUnlocked", 10);
+		Engine.Build(() => { Scenes.Make("early", null, null, typeof(SceneManager)); Scenes.Managers(); });
+		Assert.True(Plugin);
+		Assert.True(Game.Called("<init>"));
 	}
 
 	[Fact]

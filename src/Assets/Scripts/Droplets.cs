@@ -19,7 +19,7 @@ public class Droplets : MonoBehaviour {
 
 	void OnDestroy ()
 	{
-		if (transform.parent.gameObject.GetComponent<InstantiateArrow> ().arrow1.gameObject != null) {
+		if (transform.parent.gameObject.GetComponent<InstantiateArrow> ().arrow1 != null) {
 						transform.parent.GetComponent<InstantiateArrow> ().arrow1.gameObject.SetActive (false);
 				}
 		if (waterParts != null) {

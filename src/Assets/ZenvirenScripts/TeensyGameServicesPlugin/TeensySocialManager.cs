@@ -116,7 +116,7 @@ public class TeensySocialManager : MonoBehaviour {
 	void Awake ()
 	{
 
-		if(_instance)
+		if(_instance && _instance != this)
 		{		
 			DestroyImmediate (gameObject);
 
