@@ -194,7 +194,10 @@ public class TeensySocialManager : MonoBehaviour {
 	/// <param name="otherbtntitle">Otherbtntitle.</param>
 	public void ShowNativeAlert(string title, string message,string cancelbtntitle,string otherbtntitle)
 	{
-		Teensy_ShowAlert(title,message,cancelbtntitle,otherbtntitle);
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			Teensy_ShowAlert(title,message,cancelbtntitle,otherbtntitle);
+		}
 	}
 	// just for now
 	public void TestFunction()
@@ -620,6 +623,7 @@ public class TeensySocialManager : MonoBehaviour {
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		string screenshotdata = Convert.ToBase64String(dataToSave);
 
 	}
@@ -808,6 +812,7 @@ public class TeensySocialManager : MonoBehaviour {
 		string msgbody = MediaShareBody;
 		
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		
 		string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		System.IO.File.WriteAllBytes(destination, dataToSave);
