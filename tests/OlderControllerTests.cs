@@ -125,6 +125,7 @@ public class OlderControllerTests
 	[InlineData(typeof(maingamescript_backup), 0, 1, 50, 7, "squarelevel1scene-r", "SquareWorldLevelsUnlocked", 7)]
 	[InlineData(typeof(maingamescriptbckup), 0, 1, 50, 7, "squarelevel1scene-r", "SquareWorldLevelsUnlocked", 1)]
 	[InlineData(typeof(maingamescriptbckup), 1, 1, 50, 0, "nsquarelevel1scene-r", "SquareWorldLevelsUnlocked", 1)]
+	[InlineData(typeof(maingamescriptbckup), 1, 2, 50, 0, "ntrianglelevel1scene-r", "TriangleWorldLevelsUnlocked", 1)]
 	[InlineData(typeof(maingamescriptbckup), 0, 3, 50, 0, "NormalModeEnding", "TriangleWorldLevelsUnlocked", 0)]
 	public void BackupLevelScriptsUnlockAndMoveOnByTheirOwnRules(System.Type script, int difficulty, int world, int level, int squareBefore, string next, string pref, int value)
 	{
@@ -154,6 +155,7 @@ public class OlderControllerTests
 		script.GetMethod("startNextLevel").Invoke(GameObject.Find("oldgameobj").GetComponent(script), null);
 		Engine.Frame();
 		Assert.Equal(next, Application.loadedLevelName);
+		if (level == 50 && world < 3) Assert.Equal(world + 1, PlayerPrefs.GetInt("CurrentWorld"));
 	}
 
 	[Theory]

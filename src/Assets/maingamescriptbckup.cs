@@ -190,6 +190,7 @@ public class maingamescriptbckup : MonoBehaviour
             {
                 if (levelno == 50)
                 {
+                    PlayerPrefs.SetInt("CurrentWorld", 2);
                     Application.LoadLevel("nsquarelevel1scene-r");
 
                 }
@@ -203,6 +204,7 @@ public class maingamescriptbckup : MonoBehaviour
             {
                 if (levelno == 50)
                 {
+                    PlayerPrefs.SetInt("CurrentWorld", 3);
                     Application.LoadLevel("ntrianglelevel1scene-r");
 
                 }
