@@ -108,6 +108,21 @@ public class LevelFlowTests
 		Assert.Equal(reported, Game.Called("UnlockAchievement", "android.com.welverio.dropletjourney.play50nightmaretrianglelevels"));
 	}
 
+	[Theory]
+	[InlineData(0, "trianglelevel50scene-r", "nCircleWorldLevelsUnlocked")]
+	[InlineData(1, "ntrianglelevel50scene-r", "unCircleWorldLevelsUnlocked")]
+	public void ReplayingAModesLastLevelKeepsTheProgressBeyondIt(int difficulty, string scene, string nextModeLevels)
+	{
+		Game.Reset();
+		PlayerPrefs.SetInt("GameDifficulty", 2);
+		PlayerPrefs.SetInt(nextModeLevels, 12);
+		Game.LoadLevel(scene, difficulty, 3);
+		Game.ClearLevel();
+		Assert.True(Game.Find<Transform>("mainCanvas/Level Clear Panel").gameObject.activeSelf);
+		Assert.Equal(2, PlayerPrefs.GetInt("GameDifficulty"));
+		Assert.Equal(12, PlayerPrefs.GetInt(nextModeLevels));
+	}
+
 	[Fact]
 	public void HittingObstaclesCostsHeartsUntilTheDropletIsLost()
 	{

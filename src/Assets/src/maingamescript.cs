@@ -123,8 +123,12 @@ public class maingamescript : MonoBehaviour {
 				}
 				if (levelno == 50) {
 					SceneManager.instance.UpdateAchivement("com.welverio.dropletjourney.play50trianglelevels");
-					PlayerPrefs.SetInt ("GameDifficulty" ,1);
-					PlayerPrefs.SetInt ("nCircleWorldLevelsUnlocked", 1);
+					if (PlayerPrefs.GetInt ("GameDifficulty") < 1) {
+						PlayerPrefs.SetInt ("GameDifficulty" ,1);
+					}
+					if (PlayerPrefs.GetInt ("nCircleWorldLevelsUnlocked") < 1) {
+						PlayerPrefs.SetInt ("nCircleWorldLevelsUnlocked", 1);
+					}
 				} else {
 				}
 			}
@@ -178,7 +182,9 @@ public class maingamescript : MonoBehaviour {
 					SceneManager.instance.UpdateAchivement("com.welverio.dropletjourney.play50nightmaretrianglelevels");
 
 					PlayerPrefs.SetInt ("GameDifficulty" ,2);
-					PlayerPrefs.SetInt ("unCircleWorldLevelsUnlocked", 1);
+					if (PlayerPrefs.GetInt ("unCircleWorldLevelsUnlocked") < 1) {
+						PlayerPrefs.SetInt ("unCircleWorldLevelsUnlocked", 1);
+					}
 				}	 
 			}
 		}
