@@ -25,6 +25,8 @@ public class LivesTests
 
 		Engine.Run(1f);
 		Assert.Equal("25:28", panel.lifeTimer[1].text);
+		Engine.Focus(true);
+		Assert.Equal("25:29", panel.lifeTimer[1].text);
 
 		PlayerPrefs.SetInt("lifes", 7);
 		Engine.Focus(true);

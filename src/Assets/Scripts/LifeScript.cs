@@ -24,7 +24,7 @@ public class LifeScript : MonoSingleton<LifeScript>
 						if ((int)total / 1800 >= 1) {
 								lifes += (int)total / 1800;
 								PlayerPrefs.SetInt ("lifes", lifes);
-								StoreTime ();
+								PlayerPrefs.SetString ("OldTime", oldTime.AddSeconds ((int)total / 1800 * 1800).ToString ());
 				
 						}
 
