@@ -40,9 +40,11 @@ public class LevelFlowTests
 		Engine.Frame();
 		Assert.Equal(Scenes.Menus[3], Application.loadedLevelName);
 		Engine.LoadScene("circlelevel4scene-r");
+		PlayerPrefs.SetInt("levelsunlocked", 60);
 		new GameObject("next").AddComponent<playnextlevelscript>().startnextlevel();
 		Engine.Frame();
 		Assert.Equal("circlelevel5scene-r", Application.loadedLevelName);
+		Assert.Equal(60, PlayerPrefs.GetInt("levelsunlocked"));
 		new GameObject("control").AddComponent<SceneControl>().LoadScene("MainMenu");
 		Engine.Frame();
 		Assert.Equal("MainMenu", Application.loadedLevelName);

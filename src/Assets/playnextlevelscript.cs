@@ -4,7 +4,8 @@ public class playnextlevelscript : MonoBehaviour {
 
     public void startnextlevel()
     {
-        PlayerPrefs.SetInt("levelsunlocked", Application.loadedLevel + 1);
+        if (PlayerPrefs.GetInt("levelsunlocked") < Application.loadedLevel + 1)
+            PlayerPrefs.SetInt("levelsunlocked", Application.loadedLevel + 1);
         Application.LoadLevel(Application.loadedLevel+1);
     }
 }
