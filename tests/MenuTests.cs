@@ -207,6 +207,18 @@ public class MenuTests
 		Engine.LoadScene("MainMenu");
 		Engine.Frame();
 		Assert.Single(Engine.AndroidCalls, c => c.Method == "SignInToPlayGameServices");
+		// Normal finished, partway through a Nightmare or Ultra circle: the worlds already open stay open.
+		string[] worlds = { "Circle", "Square", "Triangle" };
+		foreach (string world in worlds) PlayerPrefs.SetInt(world + "WorldLevelsUnlocked", 50);
+		foreach (var (mode, unlocked) in new[] { ("n", 3), ("un", 5) })
+		{
+			PlayerPrefs.SetInt(mode + "CircleWorldLevelsUnlocked", 10);
+			PlayerPrefs.SetInt("UnlockedWorld", 1);
+			Engine.LoadScene("MainMenu");
+			Engine.Frame();
+			Assert.Equal(unlocked, PlayerPrefs.GetInt("UnlockedWorld"));
+			foreach (string world in worlds) PlayerPrefs.SetInt(mode + world + "WorldLevelsUnlocked", 50);
+		}
 
 		SceneManager menu = SceneManager.instance;
 		menu.tutorialPanel = Scenes.Make("TutorialPanel");

@@ -121,14 +121,14 @@ public class SceneManager : MonoSingleton<SceneManager>
         if (levelsunlocked > 50 && levelsunlocked <= 100) {
             PlayerPrefs.SetInt("UnlockedWorld", 2);
 
-        } else if (levelsunlocked > 100 && levelsunlocked <= 150) {
+        } else if (levelsunlocked > 100 && levelsunlocked <= 200) {
 
 
             PlayerPrefs.SetInt("UnlockedWorld", 3);
         } else if (levelsunlocked > 200 && levelsunlocked <= 250) {
             PlayerPrefs.SetInt("UnlockedWorld", 4);
 
-        } else if (levelsunlocked > 250 && levelsunlocked <= 300) {
+        } else if (levelsunlocked > 250 && levelsunlocked <= 350) {
 
             PlayerPrefs.SetInt("UnlockedWorld", 5);
         } else if (levelsunlocked > 350 && levelsunlocked <= 400) {
