@@ -625,7 +625,7 @@ public class SceneManager : MonoSingleton<SceneManager>
     public void ShareHighScore()
     {
 
-        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked");
+        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("nTriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("unTriangleWorldLevelsUnlocked");
 
         if (Application.platform == RuntimePlatform.Android) {
             TeensySocialManager.getInstance.MediaShareWithText("I am on level no " + levelsunlocked + " in Droplet Journey! Think you can beat that? \n Get the game :  https://play.google.com/store/apps/details?id=com.welverio.dropletjourney", "Droplet Journey");
@@ -656,7 +656,7 @@ public class SceneManager : MonoSingleton<SceneManager>
     {
         Debug.Log("Submit Score Called");
 
-        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked");
+        levelsunlocked = PlayerPrefs.GetInt("SquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("TriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("CircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("nSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("nTriangleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unCircleWorldLevelsUnlocked") + PlayerPrefs.GetInt("unSquareWorldLevelsUnlocked") + PlayerPrefs.GetInt("unTriangleWorldLevelsUnlocked");
 
         TeensySocialManager.getInstance.ReportScore(levelsunlocked);
 
