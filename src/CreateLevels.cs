@@ -106,10 +106,9 @@ public class CreateLevels : MonoBehaviour {
 
     void stopAllCoroutines()
     {
-        StopCoroutine(moveToAbsoluteAngle());
-        StopCoroutine(moveToAbsAngle2());
-        StopCoroutine(checkForUpperAndLowerLimits());
-        StopCoroutine(decreaseChangeValLerping());
+        StopAllCoroutines();
+        accCourtoutineStarted = false;
+        isValueSet = false;
     }
     IEnumerator moveToAbsoluteAngle()
     {

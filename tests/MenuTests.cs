@@ -136,6 +136,16 @@ public class MenuTests
 		Assert.Equal(1f, LevelImage(1).localScale.x, 1);
 
 		Drag(-40f);
+		Engine.Frames(5);
+		Transform wheel = GameObject.Find("Wheel").transform;
+		float held = wheel.eulerAngles.z;
+		for (int i = 0; i < 60; i++)
+		{
+			Engine.Touch(0, new Vector2(600f, 100f), i == 0 ? TouchPhase.Began : TouchPhase.Stationary);
+			Engine.Frame();
+		}
+		Assert.Equal(held, wheel.eulerAngles.z, 1);
+		Engine.Touch(0, new Vector2(600f, 100f), TouchPhase.Ended);
 		Engine.Run(2f);
 		float snapped = GameObject.Find("Wheel").transform.eulerAngles.z;
 		Assert.Equal(0f, Mathf.Abs((snapped + 10f) % 20f - 10f), 0);
