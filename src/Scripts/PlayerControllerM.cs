@@ -208,7 +208,7 @@ public class PlayerControllerM : MonoBehaviour {
 						if (gamestarted) {
 							newTouchPos = Camera.main.ScreenToWorldPoint (tch.position);
 							CreateBlipAtUserTap (Camera.main.ScreenToWorldPoint (tch.position));
-							if (Camera.main.GetComponent<followtheplayer> ().setcam == true && ispaused == false && levelcleared == false && gameover == false) {
+							if (newTouchPos.x < Camera.main.transform.position.x && Camera.main.GetComponent<followtheplayer> ().setcam == true && ispaused == false && levelcleared == false && gameover == false) {
 								touchedleft = true;
 								lefttouchid = tch.fingerId;
 							} else if (Camera.main.GetComponent<followtheplayer> ().setcam == true && ispaused==false&&levelcleared==false && gameover == false) {
