@@ -6,6 +6,7 @@ public class RandomTextEachTimeAndEveryFewSeconds : MonoBehaviour {
 
 	public string[] allTheTextsToDisplay;
 	private Text myMesh;
+	private IEnumerator fadingIn, fadingOut;
 	
 	// Use this for initialization
 	void Start () {
@@ -16,7 +17,7 @@ public class RandomTextEachTimeAndEveryFewSeconds : MonoBehaviour {
 
 	void changeTheText()
 	{
-		StartCoroutine(fadeTextIn());
+		StartCoroutine(fadingIn = fadeTextIn());
 		myMesh.text = allTheTextsToDisplay[UnityEngine.Random.Range(0, allTheTextsToDisplay.Length)];
 		float randval = UnityEngine.Random.Range(7,30);
 		
@@ -26,12 +27,12 @@ public class RandomTextEachTimeAndEveryFewSeconds : MonoBehaviour {
 	}
 
 	void startFadingOut(){
-		StartCoroutine(fadeTextOut());
+		StartCoroutine(fadingOut = fadeTextOut());
 	}
 
 	IEnumerator fadeTextIn()
 	{
-		StopCoroutine(fadeTextOut());
+		if (fadingOut != null) StopCoroutine(fadingOut);
 		while(GetComponent<Text>().color.a < 1.0f){
 			GetComponent<Text>().color += new Color(0,0,0,0.01f);
 			yield return new WaitForFixedUpdate();
@@ -40,7 +41,7 @@ public class RandomTextEachTimeAndEveryFewSeconds : MonoBehaviour {
 
 	IEnumerator fadeTextOut()
 	{
-		StopCoroutine(fadeTextIn()); 
+		StopCoroutine(fadingIn); 
 		while(GetComponent<Text>().color.a > 0.0f){
 			GetComponent<Text>().color -= new Color(0,0,0,0.01f);
 			yield return new WaitForFixedUpdate();
