@@ -35,6 +35,10 @@ public class CameraGatesEndingsTests
 		Assert.True(player.transform.position.x > 15f);
 		Assert.Equal(player.transform.position.x, cam.transform.position.x, 0);
 		Assert.True(far.GetComponent<SpriteRenderer>().enabled);
+		CameraSidesScript corner = Scenes.Make("corner").AddComponent<CameraSidesScript>();
+		corner.screenEdge = CameraSidesScript.ScreenEdge.TOPLEFT;
+		corner.rearrangesides();
+		Assert.Equal(cam.transform.position.x - cam.aspect * cam.orthographicSize, corner.transform.position.x, 3);
 
 		GameObject first = GameObject.Find("Droplet1");
 		Scenes.HoldTouchOn(first.transform, () => !first.transform.Find("yellow"));

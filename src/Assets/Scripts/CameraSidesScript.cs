@@ -44,7 +44,7 @@ public class CameraSidesScript : MonoBehaviour
 		{
 			case ScreenEdge.RIGHT:
 			{
-				position.x = (cam.aspect * cam.orthographicSize) +  xOffset;
+				position.x = (cam.aspect * cam.orthographicSize) +  xOffset + cam.transform.position.x;
 				position.y = transform.position.y;
 				break;
 			}
@@ -59,7 +59,7 @@ public class CameraSidesScript : MonoBehaviour
 			
 			case ScreenEdge.LEFT:
 			{
-				position.x = -cam.aspect * cam.orthographicSize +  xOffset;
+				position.x = -cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
 				position.y = transform.position.y;
 				break;
 			}
@@ -73,29 +73,29 @@ public class CameraSidesScript : MonoBehaviour
 			
 			case ScreenEdge.TOPLEFT:
 			{
-				position.x = -cam.aspect * cam.orthographicSize +  xOffset;
-				position.y = cam.orthographicSize + yOffset;
+				position.x = -cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+				position.y = cam.orthographicSize + yOffset + cam.transform.position.y;
 				break;
 			}
 			
 			case ScreenEdge.TOPRIGHT:
 			{
-				position.x = cam.aspect * cam.orthographicSize +  xOffset;
-				position.y = cam.orthographicSize + yOffset;
+				position.x = cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+				position.y = cam.orthographicSize + yOffset + cam.transform.position.y;
 				break;
 			}
 			
 			case ScreenEdge.BOTTOMRIGHT:
 			{
-				position.x = cam.aspect * cam.orthographicSize +  xOffset;
-				position.y = -cam.orthographicSize + yOffset;
+				position.x = cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+				position.y = -cam.orthographicSize + yOffset + cam.transform.position.y;
 				break;
 			}
 			
 			case ScreenEdge.BOTTOMLEFT:
 			{
-				position.x = -cam.aspect * cam.orthographicSize +  xOffset;
-				position.y = -cam.orthographicSize + yOffset;
+				position.x = -cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+				position.y = -cam.orthographicSize + yOffset + cam.transform.position.y;
 				break;
 			}
 		}
@@ -147,32 +147,32 @@ public class CameraSidesScript : MonoBehaviour
 			
 		case ScreenEdge.TOPLEFT:
 		{
-			position.x = -cam.aspect * cam.orthographicSize +  xOffset; 
-			position.y = cam.orthographicSize + yOffset;
+			position.x = -cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+			position.y = cam.orthographicSize + yOffset + cam.transform.position.y;
 			position.z = cam.transform.position.z;
 			break;
 		}
 			
 		case ScreenEdge.TOPRIGHT:
 		{
-			position.x = cam.aspect * cam.orthographicSize +  xOffset;
-			position.y = cam.orthographicSize + yOffset;
+			position.x = cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+			position.y = cam.orthographicSize + yOffset + cam.transform.position.y;
 			position.z = cam.transform.position.z;
 			break;
 		}
 			
 		case ScreenEdge.BOTTOMRIGHT:
 		{
-			position.x =  cam.aspect * cam.orthographicSize +  xOffset;
-			position.y = -cam.orthographicSize + yOffset;
+			position.x =  cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+			position.y = -cam.orthographicSize + yOffset + cam.transform.position.y;
 			position.z = cam.transform.position.z;
 			break;
 		}
 			
 		case ScreenEdge.BOTTOMLEFT:
 		{
-			position.x = -cam.aspect * cam.orthographicSize +  xOffset;
-			position.y = -cam.orthographicSize + yOffset;
+			position.x = -cam.aspect * cam.orthographicSize +  xOffset + cam.transform.position.x;
+			position.y = -cam.orthographicSize + yOffset + cam.transform.position.y;
 			position.z = cam.transform.position.z;
 			break;
 		}
