@@ -104,9 +104,13 @@ public class EnemyTests
 		GameObject ring = Scenes.Make("ring").At(-30f, 20f, 2f);
 		SpawnAndReleaseSpikes_CircleVersion spawner = ring.AddComponent<SpawnAndReleaseSpikes_CircleVersion>();
 		spawner.spikesPrefab = SpikePrefab(SpikesScript.spikeType.NORMAL);
+		SpawnAndReleaseSpikes_CircleVersion bare = Scenes.Make("bare ring").At(30f, 20f, 2f).AddComponent<SpawnAndReleaseSpikes_CircleVersion>();
+		bare.spikesPrefab = spawner.spikesPrefab;
+		bare.NoOfObstaclesPerUnit = 0f;
 		Scenes.Make("wall", null, null, typeof(SphereCollider)).At(-30f, 30f, 4f);
 		Engine.Run(1f);
 		Assert.Equal(12, ring.transform.childCount);
+		Assert.Equal(0, bare.transform.childCount);
 		SpikesScript up = ring.transform.GetChild(3).GetComponent<SpikesScript>();
 		Assert.Equal(90f, up.transform.eulerAngles.z, 0);
 		Assert.True((new Vector3(-30f, 22f, 0f) - up.transform.position).magnitude < 0.35f);

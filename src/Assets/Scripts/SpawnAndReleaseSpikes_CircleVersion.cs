@@ -25,7 +25,7 @@ public class SpawnAndReleaseSpikes_CircleVersion : MonoBehaviour
 		this.allTheSpikes = new ArrayList();
 		int num4 = 0;
 		int num5 = 0;
-		while (num4 < 360)
+		while (num4 < 360 && num3 > 0)
 		{
 			if (!this.isPause)
 			{
@@ -38,7 +38,7 @@ public class SpawnAndReleaseSpikes_CircleVersion : MonoBehaviour
 				gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, (float)num4));
 				this.allTheSpikes.Add(gameObject);
 			}
-			num4 += 360 / num3;
+			num4 += Mathf.Max(1, 360 / num3);
 			num5++;
 		}
 	}
