@@ -123,8 +123,17 @@ public class EnemyTests
 		Assert.True(WaitFor(() => up.transform.parent == ring.transform, 2f));
 		Assert.NotNull(GameObject.Find("redParts(Clone)"));
 		Assert.Equal(Vector3.zero, up.GetComponent<Rigidbody>().velocity);
-		Engine.Run(1.5f);
-		Assert.True((new Vector3(-30f, 22f, 0f) - up.transform.position).magnitude < 0.35f);
+		Engine.Run(0.3f);
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Frame();
+		cam.pausegame = false;
+		Engine.Frame();
+		Vector3 returning = up.transform.position;
+		Engine.Frames(10);
+		Assert.True((up.transform.position - returning).magnitude < 0.6f);
+		Assert.True(WaitFor(() => (new Vector3(-30f, 22f, 0f) - up.transform.position).magnitude < 0.35f, 3f));
+		Assert.True(WaitFor(() => up.transform.parent == null, 9f));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -152,6 +161,12 @@ public class EnemyTests
 		Assert.True(WaitFor(() => raycaster.transform.parent == null, 1f));
 		Assert.True(new Vector3(0f, 8f, 0f) == raycaster.GetComponent<Rigidbody>().velocity);
 		Assert.Equal(Color.red, raycaster.GetComponent<SpriteRenderer>().color);
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Frame();
+		cam.pausegame = false;
+		Engine.Frames(2);
+		Assert.True(new Vector3(0f, 8f, 0f) == raycaster.GetComponent<Rigidbody>().velocity);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -130,6 +130,8 @@ public class SpikesScript : MonoBehaviour
 			if (this.reachedEnd)
 			{
 				this.firstCheck2 = true;
+				this.stopAllCoroutinesAndInvokes();
+				base.StartCoroutine(this.slowUpdate());
 			}
 			else
 			{
@@ -225,7 +227,7 @@ public class SpikesScript : MonoBehaviour
 			RaycastHit raycastHit = default(RaycastHit);
 			if (Physics.Raycast(ray, out raycastHit, 1000f))
 			{
-				if (this.trailEndGO != null)
+				if (this.trailEndGO != null || raycastHit.collider.tag == "Player")
 				{
 					if (this.trailEndGO != raycastHit.collider.gameObject)
 					{
@@ -300,9 +302,7 @@ public class SpikesScript : MonoBehaviour
 	{
 		if (this.myType == SpikesScript.spikeType.NORMAL)
 		{
-			base.StopCoroutine(this.changeColor());
-			base.StopCoroutine(this.PreStartSpikeCoroutine());
-			base.StopCoroutine(this.startSpikeCoroutine());
+			base.StopAllCoroutines();
 			if (base.IsInvoking("launchThisSpike"))
 			{
 				base.CancelInvoke("launchThisSpike");
@@ -310,9 +310,7 @@ public class SpikesScript : MonoBehaviour
 		}
 		else
 		{
-			base.StopCoroutine(this.changeColor());
-			base.StopCoroutine(this.PreStartSpikeCoroutine());
-			base.StopCoroutine(this.slowUpdate());
+			base.StopAllCoroutines();
 			if (base.IsInvoking("launchThisSpike"))
 			{
 				base.CancelInvoke("launchThisSpike");
@@ -344,7 +342,10 @@ public class SpikesScript : MonoBehaviour
 	{
 		this.isPaused = false;
 		this.myRB.velocity = this.pauseVel;
-		this.SafeRelease();
+		if (base.transform.parent != null)
+		{
+			this.SafeRelease();
+		}
 	}
 	
 	public void PlayButtonClicked()
@@ -395,13 +396,10 @@ public class SpikesScript : MonoBehaviour
 			if (base.IsInvoking("launchThisSpike"))
 			{
 				base.CancelInvoke("launchThisSpike");
-				base.StopCoroutine(this.changeColor());
+				base.StopAllCoroutines();
 			}
-			else
-			{
-				base.Invoke("launchThisSpike", this.changeTime);
-				base.StartCoroutine(this.changeColor());
-			}
+			base.Invoke("launchThisSpike", this.changeTime);
+			base.StartCoroutine(this.changeColor());
 		}
 		yield break;
 	}
