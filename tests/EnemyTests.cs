@@ -158,10 +158,13 @@ public class EnemyTests
 		Assert.Equal(4, spikes.Count(s => Mathf.Abs(s.transform.eulerAngles.z - 90f) < 1f));
 
 		Game.Play();
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Frame();
+		cam.pausegame = false;
 		Assert.True(WaitFor(() => raycaster.transform.parent == null, 1f));
 		Assert.True(new Vector3(0f, 8f, 0f) == raycaster.GetComponent<Rigidbody>().velocity);
 		Assert.Equal(Color.red, raycaster.GetComponent<SpriteRenderer>().color);
-		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
 		cam.pausegame = true;
 		Engine.Frame();
 		cam.pausegame = false;
