@@ -222,12 +222,14 @@ public class EnemyTests
 		WallerParent nearParent = Wallers(WallerScript.waller.distancebased, WallerParent.size.wall, 0f, 0f, 4f);
 		WallerParent farParent = Wallers(WallerScript.waller.distancebased, WallerParent.size.wall, -40f, 0f, 4f);
 		WallerParent sequenceParent = Wallers(WallerScript.waller.sequenced, WallerParent.size.small, 40f, 40f, 4f, true);
+		WallerParent emptySequence = Wallers(WallerScript.waller.sequenced, WallerParent.size.big, 60f, 40f, 4f, true);
 		WallerParent beams = Wallers(WallerScript.waller.raycaster, WallerParent.size.wall, 5f, -12f, 4f);
 		beams.transform.localScale = new Vector3(4f, 1f, 1f);
 		Scenes.Make("far wall", null, null, typeof(SphereCollider)).At(4f, 20f, 2f);
 		Engine.Frame();
 		WallerScript near = nearParent.GetComponentsInChildrenOf<WallerScript>()[0], far = farParent.GetComponentsInChildrenOf<WallerScript>()[0];
 		WallerScript[] sequence = sequenceParent.GetComponentsInChildrenOf<WallerScript>();
+		Assert.Equal(0, emptySequence.transform.childCount);
 		Engine.Run(0.5f);
 		Assert.True(near.transform.localScale.y > 1f);
 		Assert.Equal(1f, far.transform.localScale.y);

@@ -112,6 +112,8 @@ public class WallerParent : MonoBehaviour {
 			i++;
 			yield return new WaitForSeconds(1f);
 		}
-		StartCoroutine(increasescaleofchild());
+		if(childcount > 0){
+			StartCoroutine(increasescaleofchild());
+		}
 	}
 }

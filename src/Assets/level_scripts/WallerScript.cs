@@ -163,11 +163,17 @@ public class WallerScript : MonoBehaviour {
 		}
 		scaling = false;
 		if(Camera.main.orthographicSize > 11){
-			source.volume = 0.1f;
+			if(source != null){
+				source.volume = 0.1f;
+			}
 		}else{
-			source.volume = 1f;
+			if(source != null){
+				source.volume = 1f;
+			}
 		}
-		source.enabled = false;
+		if(source != null){
+			source.enabled = false;
+		}
 		if(wallertype == waller.random){
 			yield return new WaitForSeconds(Random.Range(5,10));
 			StartCoroutine(increasesize());
