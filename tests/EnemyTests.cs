@@ -78,6 +78,11 @@ public class EnemyTests
 		player.position = Vector3.zero;
 		Assert.True(WaitFor(() => !radius.enabled, 1f));
 		Assert.All(separator.GetComponentsInChildrenOf<Rigidbody>(), p => Assert.False(p.isKinematic));
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Run(6f);
+		cam.pausegame = false;
+		Assert.True(WaitFor(() => separator.GetComponentsInChildrenOf<Rigidbody>().All(p => p.isKinematic), 6f));
 	}
 
 	static GameObject SpikePrefab(SpikesScript.spikeType type) => Prefab("spike", spike =>

@@ -107,6 +107,8 @@ public class smallSeperators : MonoBehaviour
 			progress += increment;
 			yield return new WaitForFixedUpdate();
 		}
+		base.transform.position = this.startPos;
+		base.transform.rotation = this.startRotation;
 		yield break;
 	}
 	

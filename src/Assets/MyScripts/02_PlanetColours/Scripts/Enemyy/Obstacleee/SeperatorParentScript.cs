@@ -103,6 +103,8 @@ public class SeperatorParentScript : MonoBehaviour
         }
 		if (myType == seperatorType.RANDOM) {
 			Invoke ("seperateTheSeperators", UnityEngine.Random.Range (statechangetime, statechangetime+2) );
+		} else if (isSeperated) {
+			Invoke ("makeThemComeBack", UnityEngine.Random.Range (statechangetime, statechangetime+5) );
 		} else {
 			myRadius.GetComponent <SpriteRenderer>().enabled = true;
 		}
