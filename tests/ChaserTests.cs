@@ -62,7 +62,18 @@ public class ChaserTests
 		Assert.True(heart.GetBool("removehealth"));
 		Assert.True(chase.speedofenemy <= 4f + chase.followspeedincrement);
 		Assert.Equal(Purple, Outer(chase));
+		Assert.True(SpeedGainedInTheNextChase(chase, () => chase.speedofenemy) <= 9 * chase.followspeedincrement);
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>After a death, waits for the chaser to chase again and gives its speed gained in the next 2 s: one chase
+	/// loop speeds it up one increment a quarter second.</summary>
+	static float SpeedGainedInTheNextChase(Component chase, System.Func<float> speed)
+	{
+		for (int i = 0; i < 300 && Outer(chase) != Red; i++) Engine.Frame();
+		float chasing = speed();
+		Engine.Run(2f);
+		return speed() - chasing;
 	}
 
 	[Fact]
@@ -113,6 +124,11 @@ public class ChaserTests
 		Assert.True(fast.activeSelf && !slow.activeSelf);
 		Assert.Equal(5f, animator.speed);
 		Assert.Equal(4f, dot.transform.localScale.x);
+
+		Animator heart = Game.Find<Animator>("UICam/circle-2");
+		for (int i = 0; i < 300 && !heart.GetBool("removehealth"); i++) Engine.Frame();
+		Assert.Equal(Purple, Outer(chase));
+		Assert.True(SpeedGainedInTheNextChase(chase, () => chase.speedofenemy) <= 9 * chase.followspeedincrement);
 		Assert.Empty(Engine.Exceptions);
 	}
 

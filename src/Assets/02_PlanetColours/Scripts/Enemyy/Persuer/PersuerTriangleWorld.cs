@@ -114,7 +114,10 @@ public class PersuerTriangleWorld : MonoBehaviour
     {
         reset = true;
         speedofenemy = initialspeed;
-        StopCoroutine(checkdistance());
+        StopAllCoroutines();
+        following = false;
+        outercircle.GetComponent<SpriteRenderer>().color = spritePurpleColor;
+        enemy.velocity = new Vector3(0, 0, 0);
         StartCoroutine(checkmagnitude());
     }
 

@@ -95,7 +95,10 @@ public class followingEnemy : MonoBehaviour
         reset = true;
         playsound = true;
         speedofenemy = initialspeed;
-        StopCoroutine(checkdistance());
+        StopAllCoroutines();
+        following = false;
+        outercircle.GetComponent<SpriteRenderer>().color = spritePurpleColor;
+        enemy.velocity = new Vector3(0, 0, 0);
         StartCoroutine(checkmagnitude());
     }
 
