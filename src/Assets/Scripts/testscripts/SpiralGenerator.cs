@@ -25,7 +25,7 @@ public bool isPause=false;						//For Pausing Enemy
 
 	IEnumerator keepSpawningTriangles()
 	{
-		int angleStep = 360 / numberOfTrianglesInASpiral;		//Angle between Spikes 
+		float angleStep = 360f / numberOfTrianglesInASpiral;		//Angle between Spikes 
 		while (true)
 		{
 			if (!isPause) { //If Game is not Paused Then....
