@@ -127,11 +127,12 @@ public class OlderControllerTests
 	[InlineData(typeof(maingamescriptbckup), 1, 1, 50, 0, "nsquarelevel1scene-r", "SquareWorldLevelsUnlocked", 1)]
 	[InlineData(typeof(maingamescriptbckup), 1, 2, 50, 0, "ntrianglelevel1scene-r", "TriangleWorldLevelsUnlocked", 1)]
 	[InlineData(typeof(maingamescriptbckup), 0, 3, 50, 0, "NormalModeEnding", "TriangleWorldLevelsUnlocked", 0)]
+	[InlineData(typeof(maingamescriptbckup), 1, 3, 50, 0, "NightmareModeEnding", "TriangleWorldLevelsUnlocked", 0)]
 	public void BackupLevelScriptsUnlockAndMoveOnByTheirOwnRules(System.Type script, int difficulty, int world, int level, int squareBefore, string next, string pref, int value)
 	{
 		Game.Reset();
 		PlayerPrefs.SetInt("SquareWorldLevelsUnlocked", squareBefore);
-		Game.AddToBuildOrder("backuplevel", "NormalModeEnding");
+		Game.AddToBuildOrder("backuplevel", "NormalModeEnding", "NightmareModeEnding");
 		Engine.AddScene("backuplevel", () =>
 		{
 			Scenes.Level(level);

@@ -223,7 +223,7 @@ public class maingamescriptbckup : MonoBehaviour
                 }
                 else if (levelno == 50)
                 {
-                    Application.LoadLevel("NormalModeEnding");
+                    Application.LoadLevel("NightmareModeEnding");
                 }
             }
         }
