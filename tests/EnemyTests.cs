@@ -18,6 +18,15 @@ public class EnemyTests
 		return condition();
 	}
 
+	/// <summary>Pauses the game as the pause button does, lets that many frames pass, and resumes.</summary>
+	static void PauseFor(int frames)
+	{
+		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
+		cam.pausegame = true;
+		Engine.Frames(frames);
+		cam.pausegame = false;
+	}
+
 	static SeperatorParentScript Separator(SeperatorParentScript.seperatorType type, float x, float y, float scale)
 	{
 		GameObject piece = Prefab("piece", p =>
@@ -78,10 +87,7 @@ public class EnemyTests
 		player.position = Vector3.zero;
 		Assert.True(WaitFor(() => !radius.enabled, 1f));
 		Assert.All(separator.GetComponentsInChildrenOf<Rigidbody>(), p => Assert.False(p.isKinematic));
-		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
-		cam.pausegame = true;
-		Engine.Run(6f);
-		cam.pausegame = false;
+		PauseFor(360);
 		Assert.True(WaitFor(() => separator.GetComponentsInChildrenOf<Rigidbody>().All(p => p.isKinematic), 6f));
 	}
 
@@ -129,10 +135,7 @@ public class EnemyTests
 		Assert.NotNull(GameObject.Find("redParts(Clone)"));
 		Assert.Equal(Vector3.zero, up.GetComponent<Rigidbody>().velocity);
 		Engine.Run(0.3f);
-		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
-		cam.pausegame = true;
-		Engine.Frame();
-		cam.pausegame = false;
+		PauseFor(1);
 		Engine.Frame();
 		Vector3 returning = up.transform.position;
 		Engine.Frames(10);
@@ -163,16 +166,11 @@ public class EnemyTests
 		Assert.Equal(4, spikes.Count(s => Mathf.Abs(s.transform.eulerAngles.z - 90f) < 1f));
 
 		Game.Play();
-		followtheplayer cam = Camera.main.GetComponent<followtheplayer>();
-		cam.pausegame = true;
-		Engine.Frame();
-		cam.pausegame = false;
+		PauseFor(1);
 		Assert.True(WaitFor(() => raycaster.transform.parent == null, 1f));
 		Assert.True(new Vector3(0f, 8f, 0f) == raycaster.GetComponent<Rigidbody>().velocity);
 		Assert.Equal(Color.red, raycaster.GetComponent<SpriteRenderer>().color);
-		cam.pausegame = true;
-		Engine.Frame();
-		cam.pausegame = false;
+		PauseFor(1);
 		Engine.Frames(2);
 		Assert.True(new Vector3(0f, 8f, 0f) == raycaster.GetComponent<Rigidbody>().velocity);
 		Assert.Empty(Engine.Exceptions);
