@@ -120,7 +120,7 @@ public class smallSeperators : MonoBehaviour
 		}
 		if (this.isMoving)
 		{
-			base.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 57.29578f * Mathf.Atan2(this.myRb.velocity.y, this.myRb.velocity.x) - 90f));
+			base.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Mathf.Rad2Deg * Mathf.Atan2(this.myRb.velocity.y, this.myRb.velocity.x) - 90f));
 		}
 		else
 		{
@@ -147,7 +147,7 @@ public class smallSeperators : MonoBehaviour
 		{
 			GameObject o2 = UnityEngine.Object.Instantiate(this.trailPart, startPoint + distance * (float)i / (float)num2, Quaternion.identity) as GameObject;
 			global::UnityEngine.Debug.Log("Calling1__---_-_-------___111111");
-			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 57.29578f * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
+			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Mathf.Rad2Deg * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
 			if (isColliding)
 			{
 				o2.GetComponent<SpriteRenderer>().color = new Color(0.8666667f, 0.26666668f, 0.26666668f, 0.43529412f);

@@ -29,8 +29,8 @@ public class SpawnAndReleaseSpikes_CircleVersion : MonoBehaviour
 		{
 			if (!this.isPause)
 			{
-				float x = Mathf.Cos((float)num4 * 0.017453292f);
-				float y = Mathf.Sin((float)num4 * 0.017453292f);
+				float x = Mathf.Cos((float)num4 * Mathf.Deg2Rad);
+				float y = Mathf.Sin((float)num4 * Mathf.Deg2Rad);
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spikesPrefab);
 				gameObject.transform.parent = base.transform;
 				gameObject.transform.localPosition = new Vector3(x * this.constantVal, y * this.constantVal, 0f);

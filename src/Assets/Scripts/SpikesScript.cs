@@ -158,7 +158,7 @@ public class SpikesScript : MonoBehaviour
 			if (this.reachedEnd)
 			{
 				this.source.Play();
-				this.myRB.velocity = this.launchVelocity * new Vector3(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+				this.myRB.velocity = this.launchVelocity * new Vector3(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 				base.Invoke("changeLayerToCollideWithEveryone", 0.2f);
 				this.isFired = true;
 			}
@@ -172,7 +172,7 @@ public class SpikesScript : MonoBehaviour
 		else
 		{
 			this.source.Play();
-			this.myRB.velocity = this.launchVelocity * new Vector3(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+			this.myRB.velocity = this.launchVelocity * new Vector3(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 			base.Invoke("changeLayerToCollideWithEveryone", 0.2f);
 		}
 	}
@@ -272,7 +272,7 @@ public class SpikesScript : MonoBehaviour
 		for (int i = 1; i <= num * num2; i++)
 		{
 			GameObject o2 = UnityEngine.Object.Instantiate(this.trailPart, startPoint + distance * (float)i / (float)num2, Quaternion.identity) as GameObject;
-			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 57.29578f * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
+			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Mathf.Rad2Deg * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
 			if (isColliding)
 			{
 				o2.GetComponent<SpriteRenderer>().color = new Color(0.8666667f, 0.26666668f, 0.26666668f, 0.43529412f);
@@ -323,7 +323,7 @@ public class SpikesScript : MonoBehaviour
 		base.transform.position = new Vector3(-100f, -100f, base.transform.position.z);
 		this.myRB.velocity = Vector3.zero;
 		this.changeLayerToNotCollideWithParent();
-		Vector2 a = new Vector2(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+		Vector2 a = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 		base.transform.position = this.startPosition - new Vector3(a.x, a.y, 0f) * base.transform.parent.localScale.x;
 		this.reachedEnd = false;
 		this.myRenderer.color = this.spriteStartColor;
@@ -378,7 +378,7 @@ public class SpikesScript : MonoBehaviour
 		{
 			if (!this.reachedEnd)
 			{
-				Vector2 subVector = new Vector2(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+				Vector2 subVector = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 				base.transform.position = base.transform.position - new Vector3(subVector.x, subVector.y, 0f) * base.transform.parent.localScale.x;
 				this.myRenderer.color = this.spriteStartColor;
 				while ((base.transform.position - this.startPosition).sqrMagnitude > 0.1f)
@@ -408,7 +408,7 @@ public class SpikesScript : MonoBehaviour
 	{
 		if (this.myType == SpikesScript.spikeType.NORMAL)
 		{
-			Vector2 subVector = new Vector2(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+			Vector2 subVector = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 			base.transform.position = base.transform.position - new Vector3(subVector.x, subVector.y, 0f) * base.transform.parent.localScale.x;
 			this.myRenderer.color = this.spriteStartColor;
 			while ((base.transform.position - this.startPosition).sqrMagnitude > 0.1f && !this.reachedEnd)
@@ -424,7 +424,7 @@ public class SpikesScript : MonoBehaviour
 		}
 		else
 		{
-			Vector2 subVector = new Vector2(Mathf.Cos(0.017453292f * this.startAngle), Mathf.Sin(0.017453292f * this.startAngle));
+			Vector2 subVector = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 			base.transform.position = base.transform.position - new Vector3(subVector.x, subVector.y, 0f) * base.transform.parent.localScale.x;
 			this.myRenderer.color = this.spriteStartColor;
 			while ((base.transform.position - this.startPosition).sqrMagnitude > 0.1f && !this.reachedEnd)

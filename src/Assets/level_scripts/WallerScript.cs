@@ -111,7 +111,7 @@ public class WallerScript : MonoBehaviour {
 		for (int i = 1; i <= numberOfParticles * interSperse; i++)
 		{
 			GameObject tempInstantiated = Instantiate(trailPart, startPoint + particleHop * i / interSperse, Quaternion.identity) as GameObject;
-			tempInstantiated.transform.rotation = Quaternion.Euler (new Vector3 (0,0,57.29578f*Mathf.Atan2((endPoint-startPoint).y,(endPoint-startPoint).x)));
+			tempInstantiated.transform.rotation = Quaternion.Euler (new Vector3 (0,0,Mathf.Rad2Deg*Mathf.Atan2((endPoint-startPoint).y,(endPoint-startPoint).x)));
 			if (isColliding) {tempInstantiated.GetComponent<SpriteRenderer> ().color = new Color (0.8666667f, 0.26666668f, 0.26666668f	, 0.43529412f);
 			}
 			trailParticles.Add(tempInstantiated);

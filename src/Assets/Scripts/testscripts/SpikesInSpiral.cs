@@ -50,8 +50,8 @@ private Vector3 pauseVelocity;					// Rigidbody velocity....
 		{
 if (isPause) { yield return new WaitForFixedUpdate(); continue;} //If Pause Game Then....
 
-			myRb.velocity= new Vector3 (startinSpeed*Mathf.Cos (0.017453292f*startinAngle) , startinSpeed*Mathf.Sin (0.017453292f*startinAngle) , 0);
-			transform.rotation=Quaternion.Euler (new Vector3 (0, 0 ,57.29578f*Mathf.Atan2(myRb.velocity.y,myRb.velocity.x) -90f) );	
+			myRb.velocity= new Vector3 (startinSpeed*Mathf.Cos (Mathf.Deg2Rad*startinAngle) , startinSpeed*Mathf.Sin (Mathf.Deg2Rad*startinAngle) , 0);
+			transform.rotation=Quaternion.Euler (new Vector3 (0, 0 ,Mathf.Rad2Deg*Mathf.Atan2(myRb.velocity.y,myRb.velocity.x) -90f) );	
 			transform.localScale+= Vector3.one/100;
 			yield return new WaitForSeconds(0.1f);
 		}
