@@ -36,10 +36,6 @@ public class smallSeperators : MonoBehaviour
 	
 	private float trailTime;
 	
-	public smallSeperators()
-	{
-	}
-	
 	private void Start()
 	{
 		this.myRb = base.GetComponent<Rigidbody>();
@@ -58,8 +54,8 @@ public class smallSeperators : MonoBehaviour
 		this.isMoving = true;
 		this.setTrailSizeFromEnemyScale();
 		this.eyeBallAnimator.SetBool("following", true);
-		float num = (float)UnityEngine.Random.Range(0, 360);
-		this.myRb.velocity = new Vector2(this.moveSpeed * Mathf.Cos(num), this.moveSpeed * Mathf.Sin(num));
+		float angle = UnityEngine.Random.Range(0, 360);
+		this.myRb.velocity = new Vector2(this.moveSpeed * Mathf.Cos(angle), this.moveSpeed * Mathf.Sin(angle));
 		this.myRb.isKinematic = false;
 		base.StartCoroutine(this.checkmagnitude());
 	}
@@ -135,18 +131,18 @@ public class smallSeperators : MonoBehaviour
 		{
 			foreach (GameObject o in this.trailParticles)
 			{
-				UnityEngine.Object.Destroy(o);
+				Destroy(o);
 			}
 			this.trailParticles.Clear();
 		}
 		this.trailParticles = new ArrayList();
-		int num = (int)(endPoint - startPoint).magnitude;
-		int num2 = 1;
-		Vector3 distance = (endPoint - startPoint).normalized / (float)num2;
-		for (int i = 1; i <= num * num2; i++)
+		int numberOfParticles = (int)(endPoint - startPoint).magnitude;
+		int interSperse = 1;
+		Vector3 distance = (endPoint - startPoint).normalized / interSperse;
+		for (int i = 1; i <= numberOfParticles * interSperse; i++)
 		{
-			GameObject o2 = UnityEngine.Object.Instantiate(this.trailPart, startPoint + distance * (float)i / (float)num2, Quaternion.identity) as GameObject;
-			global::UnityEngine.Debug.Log("Calling1__---_-_-------___111111");
+			GameObject o2 = Instantiate(this.trailPart, startPoint + distance * i / interSperse, Quaternion.identity) as GameObject;
+			Debug.Log("Calling1__---_-_-------___111111");
 			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Mathf.Rad2Deg * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
 			if (isColliding)
 			{
@@ -164,7 +160,7 @@ public class smallSeperators : MonoBehaviour
 		{
 			foreach (GameObject o in this.trailParticles)
 			{
-				UnityEngine.Object.Destroy(o);
+				Destroy(o);
 			}
 			this.trailParticles.Clear();
 		}
@@ -176,7 +172,7 @@ public class smallSeperators : MonoBehaviour
 		{
 			this.eyeBallAnimator.SetTrigger("blink");
 		}
-		base.Invoke("BlinkRandomnly", (float)UnityEngine.Random.Range(1, 10));
+		base.Invoke("BlinkRandomnly", UnityEngine.Random.Range(1, 10));
 	}
 	
 	private void setTrailSizeFromEnemyScale()

@@ -35,7 +35,7 @@ public class endingPlayerScript : MonoBehaviour {
 			
 			transform.localScale = Vector3.one; 
 			GetComponent<TrailRenderer>().startWidth = 1;
-            GetComponent<TrailRenderer>().time = (float)trailTime / 2f;
+            GetComponent<TrailRenderer>().time = trailTime / 2f;
 			transform.Translate(Vector3.right/5);
 		}
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class SpawnAndReleaseSpikes_CircleVersion : MonoBehaviour
 {
-	public SpawnAndReleaseSpikes_CircleVersion.SpikeType myType;
+	public SpikeType myType;
 	
 	[Range(0f, 2f)]
 	public float NoOfObstaclesPerUnit = 1f;
@@ -19,27 +19,24 @@ public class SpawnAndReleaseSpikes_CircleVersion : MonoBehaviour
 	
 	private void Start()
 	{
-		float num = base.transform.localScale.x;
-		float num2 = 6.2831855f * num;
-		int num3 = (int)(num2 * this.NoOfObstaclesPerUnit);
+		float circumference = 2f * Mathf.PI * base.transform.localScale.x;
+		int spikeCount = (int)(circumference * this.NoOfObstaclesPerUnit);
 		this.allTheSpikes = new ArrayList();
-		int num4 = 0;
-		int num5 = 0;
-		while (num4 < 360 && num3 > 0)
+		int angle = 0;
+		while (angle < 360 && spikeCount > 0)
 		{
 			if (!this.isPause)
 			{
-				float x = Mathf.Cos((float)num4 * Mathf.Deg2Rad);
-				float y = Mathf.Sin((float)num4 * Mathf.Deg2Rad);
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spikesPrefab);
-				gameObject.transform.parent = base.transform;
-				gameObject.transform.localPosition = new Vector3(x * this.constantVal, y * this.constantVal, 0f);
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, (float)num4));
-				this.allTheSpikes.Add(gameObject);
+				float x = Mathf.Cos(angle * Mathf.Deg2Rad);
+				float y = Mathf.Sin(angle * Mathf.Deg2Rad);
+				GameObject spike = Instantiate<GameObject>(this.spikesPrefab);
+				spike.transform.parent = base.transform;
+				spike.transform.localPosition = new Vector3(x * this.constantVal, y * this.constantVal, 0f);
+				spike.transform.localScale = Vector3.one;
+				spike.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, angle));
+				this.allTheSpikes.Add(spike);
 			}
-			num4 += Mathf.Max(1, 360 / num3);
-			num5++;
+			angle += Mathf.Max(1, 360 / spikeCount);
 		}
 	}
 	

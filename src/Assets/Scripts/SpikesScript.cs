@@ -17,7 +17,7 @@ public class SpikesScript : MonoBehaviour
 	
 	public float launchVelocity;
 	
-	public SpikesScript.spikeType myType;
+	public spikeType myType;
 	
 	private bool reachedEnd;
 	
@@ -79,7 +79,7 @@ public class SpikesScript : MonoBehaviour
 	{
 		this.source = base.GetComponent<AudioSource>();
 		this.myParent = base.transform.parent.gameObject;
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			this.startAngle = base.transform.rotation.eulerAngles.z;
 			this.startPosition = base.transform.position;
@@ -89,7 +89,7 @@ public class SpikesScript : MonoBehaviour
 			this.myRenderer.color = this.spriteStartColor;
 			this.SafeRelease();
 		}
-		else if (this.myType == SpikesScript.spikeType.RAYCASTER)
+		else if (this.myType == spikeType.RAYCASTER)
 		{
 			this.startAngle = base.transform.rotation.eulerAngles.z;
 			this.startPosition = base.transform.position;
@@ -104,7 +104,7 @@ public class SpikesScript : MonoBehaviour
 	
 	private void SafeRelease()
 	{
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			if (this.isGameStarted)
 			{
@@ -153,7 +153,7 @@ public class SpikesScript : MonoBehaviour
 			return;
 		}
 		base.transform.parent = null;
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			if (this.reachedEnd)
 			{
@@ -191,18 +191,13 @@ public class SpikesScript : MonoBehaviour
 	
 	private void generateSkullParticles(Vector3 colPoint)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.redParts, colPoint, Quaternion.identity) as GameObject;
-		ParticleSystem component = gameObject.GetComponent<ParticleSystem>();
-		float startSize = component.startSize;
-		Vector3 localScale = base.transform.localScale;
-		component.startSize = startSize * localScale.x;
-		foreach (object obj in gameObject.transform)
+		GameObject skullParticles = Instantiate(this.redParts, colPoint, Quaternion.identity) as GameObject;
+		ParticleSystem particles = skullParticles.GetComponent<ParticleSystem>();
+		particles.startSize = particles.startSize * base.transform.localScale.x;
+		foreach (Transform child in skullParticles.transform)
 		{
-			Transform transform = (Transform)obj;
-			ParticleSystem component2 = transform.GetComponent<ParticleSystem>();
-			float startSize2 = component2.startSize;
-			Vector3 localScale2 = base.transform.localScale;
-			component2.startSize = startSize2 * localScale2.x;
+			ParticleSystem childParticles = child.GetComponent<ParticleSystem>();
+			childParticles.startSize = childParticles.startSize * base.transform.localScale.x;
 		}
 	}
 
@@ -224,7 +219,7 @@ public class SpikesScript : MonoBehaviour
 		if (this.reachedEnd)
 		{
 			Ray ray = new Ray(this.raySpawnPoint.transform.position, base.transform.right);
-			RaycastHit raycastHit = default(RaycastHit);
+			RaycastHit raycastHit;
 			if (Physics.Raycast(ray, out raycastHit, 1000f))
 			{
 				if (this.trailEndGO != null || raycastHit.collider.tag == "Player")
@@ -261,17 +256,17 @@ public class SpikesScript : MonoBehaviour
 		{
 			foreach (GameObject o in this.trailParticles)
 			{
-				UnityEngine.Object.Destroy(o);
+				Destroy(o);
 			}
 			this.trailParticles.Clear();
 		}
 		this.trailParticles = new ArrayList();
-		int num = (int)(endPoint - startPoint).magnitude;
-		int num2 = 1;
-		Vector3 distance = (endPoint - startPoint).normalized / (float)num2;
-		for (int i = 1; i <= num * num2; i++)
+		int numberOfParticles = (int)(endPoint - startPoint).magnitude;
+		int interSperse = 1;
+		Vector3 distance = (endPoint - startPoint).normalized / interSperse;
+		for (int i = 1; i <= numberOfParticles * interSperse; i++)
 		{
-			GameObject o2 = UnityEngine.Object.Instantiate(this.trailPart, startPoint + distance * (float)i / (float)num2, Quaternion.identity) as GameObject;
+			GameObject o2 = Instantiate(this.trailPart, startPoint + distance * i / interSperse, Quaternion.identity) as GameObject;
 			o2.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, Mathf.Rad2Deg * Mathf.Atan2((endPoint - startPoint).y, (endPoint - startPoint).x)));
 			if (isColliding)
 			{
@@ -285,7 +280,7 @@ public class SpikesScript : MonoBehaviour
 	{
 		base.transform.parent = this.myParent.transform;
 		this.generateSkullParticles(colPoint);
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			this.takeToStart();
 			this.SafeRelease();
@@ -300,7 +295,7 @@ public class SpikesScript : MonoBehaviour
 	
 	private void stopAllCoroutinesAndInvokes()
 	{
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			base.StopAllCoroutines();
 			if (base.IsInvoking("launchThisSpike"))
@@ -323,8 +318,8 @@ public class SpikesScript : MonoBehaviour
 		base.transform.position = new Vector3(-100f, -100f, base.transform.position.z);
 		this.myRB.velocity = Vector3.zero;
 		this.changeLayerToNotCollideWithParent();
-		Vector2 a = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
-		base.transform.position = this.startPosition - new Vector3(a.x, a.y, 0f) * base.transform.parent.localScale.x;
+		Vector2 subVector = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
+		base.transform.position = this.startPosition - new Vector3(subVector.x, subVector.y, 0f) * base.transform.parent.localScale.x;
 		this.reachedEnd = false;
 		this.myRenderer.color = this.spriteStartColor;
 		this.stopAllCoroutinesAndInvokes();
@@ -350,7 +345,7 @@ public class SpikesScript : MonoBehaviour
 	
 	public void PlayButtonClicked()
 	{
-		UnityEngine.MonoBehaviour.print("I am called");
+		print("I am called");
 		this.isGameStarted = true;
 		this.SafeRelease();
 	}
@@ -374,7 +369,7 @@ public class SpikesScript : MonoBehaviour
 	
 	private IEnumerator startSpikeCoroutine()
 	{
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			if (!this.reachedEnd)
 			{
@@ -406,7 +401,7 @@ public class SpikesScript : MonoBehaviour
 	
 	private IEnumerator PreStartSpikeCoroutine()
 	{
-		if (this.myType == SpikesScript.spikeType.NORMAL)
+		if (this.myType == spikeType.NORMAL)
 		{
 			Vector2 subVector = new Vector2(Mathf.Cos(Mathf.Deg2Rad * this.startAngle), Mathf.Sin(Mathf.Deg2Rad * this.startAngle));
 			base.transform.position = base.transform.position - new Vector3(subVector.x, subVector.y, 0f) * base.transform.parent.localScale.x;

@@ -105,7 +105,7 @@ public class WallerScript : MonoBehaviour {
 		trailParticles = new ArrayList();
 
 		int numberOfParticles = (int)((endPoint - startPoint).magnitude);
-		int interSperse = (int)1;
+		int interSperse = 1;
 		Vector3 particleHop = (endPoint - startPoint).normalized / interSperse;
 
 		for (int i = 1; i <= numberOfParticles * interSperse; i++)
