@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10, 11 and 19: the camera and screen edges, teleport gates, endings.</summary>
+/// <summary>The camera and screen edges, teleport gates, endings.</summary>
 public class CameraGatesEndingsTests
 {
 	[Fact]

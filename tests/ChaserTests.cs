@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: chasers, movers and the eyes that track the droplet.</summary>
+/// <summary>Chasers, movers and the eyes that track the droplet.</summary>
 public class ChaserTests
 {
 	static readonly Color Purple = new Color(0.5f, 0f, 1f), Red = Color.red;

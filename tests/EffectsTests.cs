@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 18: the girlfriend's orbit, rubble, the background motes and the small effects.</summary>
+/// <summary>The girlfriend's orbit, rubble, the background motes and the small effects.</summary>
 public class EffectsTests
 {
 	static GameObject[] All(string name) => GameObject.FindGameObjectsWithTag("Untagged").Concat(GameObject.FindGameObjectsWithTag("SimpleRubble")).Concat(GameObject.FindGameObjectsWithTag("DeadlyRubble")).Where(g => g.name == name).ToArray();

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 to 17: separators, spikes, wallers, random jumpers and spirals, in a level after Play.</summary>
+/// <summary>Separators, spikes, wallers, random jumpers and spirals, in a level after Play.</summary>
 public class EnemyTests
 {
 	static GameObject Prefab(string name, Action<GameObject> build, params Type[] components) => Engine.MakePrefab(name, go =>

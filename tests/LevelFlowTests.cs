@@ -3,7 +3,7 @@ using ChartboostSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2, 3 and 4: leaving a level, hitting obstacles, pausing and resuming.</summary>
+/// <summary>Leaving a level, hitting obstacles, pausing and resuming.</summary>
 public class LevelFlowTests
 {
 	static GameObject Main => GameObject.Find("maingameobj");

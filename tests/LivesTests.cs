@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: lives regained over time, shown with a countdown, capped at 7.</summary>
+/// <summary>Lives regained over time, shown with a countdown, capped at 7.</summary>
 public class LivesTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6, 7, 8, 9 and 20: difficulty, world selection, level wheel, tutorial and main menu.</summary>
+/// <summary>Difficulty, world selection, level wheel, tutorial and main menu.</summary>
 public class MenuTests
 {
 	static GameObject Lock(string world) => GameObject.Find(world).transform.GetChild(0).gameObject;

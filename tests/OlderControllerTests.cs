@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 23: the older ball controller, the backup level scripts and the menu taps.</summary>
+/// <summary>The older ball controller, the backup level scripts and the menu taps.</summary>
 public class OlderControllerTests
 {
 	static controltheball ball;

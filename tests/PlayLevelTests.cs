@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 1: a level played by touches, from Play to the level-clear panel and the next level unlocked.</summary>
+/// <summary>A level played by touches, from Play to the level-clear panel and the next level unlocked.</summary>
 public class PlayLevelTests
 {
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 21 and 22: store, ads, game services and analytics, through the Android plugin stand-in.</summary>
+/// <summary>Store, ads, game services and analytics, through the Android plugin stand-in.</summary>
 public class StoreTests
 {
 	const string RemoveAds = "com.welverio.dropletjourney.removeads", FullLifes = "com.welverio.dropletjourney.fulllifes";

@@ -1,6 +1,6 @@
 // Stand-in for Unity's bridge to Java on Android (AndroidJavaObject, AndroidJavaClass): there is no device
 // here, so each call is logged with its class, method and arguments (Engine.AndroidCalls) and nothing ever
-// calls back into the game. Not Unity's code: written from the game's scripts' calls and ENGINE.md.
+// calls back into the game. Not Unity's code: written from the game's scripts' calls.
 namespace UnityEngine
 {
 	public class AndroidJavaObject

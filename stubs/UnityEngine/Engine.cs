@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (UnityEngine): the frame loop, the lifecycle messages, coroutines, Invoke,
 // Destroy, Instantiate and level loading, and the small host surface (Engine.*) through which the example
-// and the tests do what a Unity player does for a game. Not Unity's code: written from ENGINE.md.
+// and the tests do what a Unity player does for a game. Not Unity's code: written from what Unity does for the scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;

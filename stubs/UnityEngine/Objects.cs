@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Behaviour, MonoBehaviour and
 // Transform, with Unity's object lifetime (a destroyed Object equals null), lifecycle and hierarchy.
-// Not Unity's code: written from the game's scripts' calls and ENGINE.md.
+// Not Unity's code: written from the game's scripts' calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): plain physics as ENGINE.md gives it. Bodies move by their
+// Stand-in for the Unity engine (UnityEngine): plain physics. Bodies move by their
 // velocity each FixedUpdate, colliders are spheres, contacts send OnTriggerEnter/OnTriggerStay/
 // OnCollisionEnter, raycasts hit the nearest sphere. No solver, gravity or bounce. Not Unity's code.
 using System;

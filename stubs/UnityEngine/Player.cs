@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): input, time, application, screen, PlayerPrefs, Resources and
 // Debug, as the player gives them to a game on a phone. The host (Engine.*) feeds input and sets the
-// platform and screen. Not Unity's code: written from the game's scripts' calls and ENGINE.md.
+// platform and screen. Not Unity's code: written from the game's scripts' calls.
 using System;
 using System.Collections.Generic;
 using System.IO;
